@@ -1,0 +1,9 @@
+namespace vortex10lib
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class Distribs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.CodeDom.Compiler;
+
+namespace vortex10lib
+{
+    public partial class Scenario : System.Object
+    {
+    }
+}
