@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using C1.Win.C1Chart;
 using C1.Win.C1Chart3D;
-using Evaluator;
 using MMMCore;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
-using ev;
 
 namespace vortex10lib
 {

@@ -14,7 +14,6 @@ using System.Threading;
 
 using C1.Win.C1Chart;
 using C1.Win.C1Input;
-using Evaluator;
 using System.Linq;
 
 using MMMCore;
