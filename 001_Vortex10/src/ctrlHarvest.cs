@@ -53,7 +53,7 @@ namespace Vortex10
                 this.fg_Female[0, ip] = scene.pops[ip - 1].name;
                 this.fg_Male[0, ip] = scene.pops[ip - 1].name;
             }
-            if (scene.mp == vortex10lib.MateSystem.female_only)
+            if (scene.mp == vortex10lib.MateSystem.Hermaphroditic)
             {
                 this.fg_Male.Visible = false;
                 this.label2.Visible = false;
@@ -84,7 +84,7 @@ namespace Vortex10
             this.fg_Female[scene.fba, 0] = "Harvest from after age " + scene.fba.ToString();
             this.fg_Female[scene.fba, this.fg_Female.Cols.Count - 1] = "hffun[" + scene.fba.ToString() + "]|fun,0,100";
             // Male rows are labelled only when the male grid is shown.
-            if (scene.mp != vortex10lib.MateSystem.female_only)
+            if (scene.mp != vortex10lib.MateSystem.Hermaphroditic)
             {
                 for (int ia = 1; ia < scene.mba; ia++)
                 {
@@ -102,7 +102,7 @@ namespace Vortex10
                 // Uses fg_Harvest's column count, which equals fg_Female's because all three grids
                 // were sized together.
                 this.fg_Female[1, this.fg_Harvest.Cols.Count - 1] = "hffun[0]|fun,0,100";
-                if (scene.mp != vortex10lib.MateSystem.female_only)
+                if (scene.mp != vortex10lib.MateSystem.Hermaphroditic)
                 {
                     this.fg_Male.Rows.Insert(1);
                     this.fg_Male[1, 0] = "Harvest from age 0 to 1";

@@ -21,7 +21,7 @@ namespace Vortex10
             this.Scene = scene;
             this.isLoading = true;
 
-            if (scene.mp == MateSystem.ASEXUAL)
+            if (scene.mp == MateSystem.Hermaphroditic)
             {
                 label6.Visible = false;
                 fg_Male.Visible = false;
@@ -50,7 +50,7 @@ namespace Vortex10
             // Row 0 is the header and rows 1..maxage hold ages. With maxage 10 that is 11 rows, or
             // 12 once SetTableVarNames inserts the age-0 row.
             fg_Female.Rows.Count = fg_Male.Rows.Count = Scene.maxage + 1;
-            if (scene.mp == MateSystem.ASEXUAL)
+            if (scene.mp == MateSystem.Hermaphroditic)
                 fg_Male.Rows.Count = 0;
             SetTableVarNames();
 
@@ -93,7 +93,7 @@ namespace Vortex10
                 {
                     fg_Female[i, 0] = "Age " + i.ToString();
                     fg_Female[i, fg_Female.Cols.Count - 1] = "f0[" + i.ToString() + "]|int,0";
-                    if (Scene.mp != MateSystem.ASEXUAL)
+                    if (Scene.mp != MateSystem.Hermaphroditic)
                     {
                         fg_Male[i, 0] = "Age " + i.ToString();
                         fg_Male[i, fg_Male.Cols.Count - 1] = "m0[" + i.ToString() + "]|int,0";
@@ -106,7 +106,7 @@ namespace Vortex10
                     fg_Female[1, fg_Female.Cols.Count - 1] = "f0[0]|int,0";
                     // The male grid has no rows for asexual scenarios, so no row is inserted
                     // there.
-                    if (Scene.mp != MateSystem.ASEXUAL)
+                    if (Scene.mp != MateSystem.Hermaphroditic)
                     {
                         fg_Male.Rows.Insert(1);
                         fg_Male[1, 0] = "Age 0";
@@ -122,7 +122,7 @@ namespace Vortex10
                 {
                     fg_Female[i, 0] = "Age " + i.ToString();
                     fg_Female[i, fg_Female.Cols.Count - 1] = "pf0[" + i.ToString() + "]|double,0";
-                    if (Scene.mp != MateSystem.ASEXUAL)
+                    if (Scene.mp != MateSystem.Hermaphroditic)
                     {
                         fg_Male[i, 0] = "Age " + i.ToString();
                         fg_Male[i, fg_Male.Cols.Count - 1] = "pm0[" + i.ToString() + "]|double,0";
@@ -133,7 +133,7 @@ namespace Vortex10
                     fg_Female.Rows.Insert(1);
                     fg_Female[1, 0] = "Age 0";
                     fg_Female[1, fg_Female.Cols.Count - 1] = "pf0[0]|double,0";
-                    if (Scene.mp != MateSystem.ASEXUAL)
+                    if (Scene.mp != MateSystem.Hermaphroditic)
                     {
                         fg_Male.Rows.Insert(1);
                         fg_Male[1, 0] = "Age 0";
@@ -176,7 +176,7 @@ namespace Vortex10
                 skip = 1;
             for (int i = 1; i < fg_Female.Rows.Count; i++)
             {
-                if (Scene.mp != MateSystem.ASEXUAL)
+                if (Scene.mp != MateSystem.Hermaphroditic)
                     fg_Male[i, col] = male[i - skip];
                 fg_Female[i, col] = female[i - skip];
             }
@@ -296,7 +296,7 @@ namespace Vortex10
 
             for (int i = 1; i < fg_Female.Rows.Count; i++)
             {
-                if (Scene.mp != MateSystem.ASEXUAL)
+                if (Scene.mp != MateSystem.Hermaphroditic)
                     sum += Convert.ToInt32(fg_Male[i, col]);
                 sum += Convert.ToInt32(fg_Female[i, col]);
             }

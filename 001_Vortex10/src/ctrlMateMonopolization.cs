@@ -14,7 +14,7 @@ namespace Vortex10
         {
             InitializeComponent();
             Scene = scene; 
-            if (scene.mp == vortex10lib.MateSystem.hermaphroditic)
+            if (scene.mp == vortex10lib.MateSystem.Hermaphroditic)
             {
                 label4.Visible = false;
                 btnBreeding.Visible = false;
@@ -38,7 +38,7 @@ namespace Vortex10
                 fg_mates[0, c] = scene.pops[c - 1].name;    //set the pop name
             }
 
-            if (scene.mp != vortex10lib.MateSystem.hermaphroditic)
+            if (scene.mp != vortex10lib.MateSystem.Hermaphroditic)
             {
                 fg_mates[1, 0] = "% Males in breeding pool";
             }

@@ -14,7 +14,7 @@ namespace Vortex10
         {
             InitializeComponent();
             Scene = scene;
-            if (scene.mp == MateSystem.Clonal)
+            if (scene.mp == MateSystem.Hermaphroditic)
             {
                 btnCopyFtoM.Visible = false;
                 fg_Male.Visible = false;
@@ -72,7 +72,7 @@ namespace Vortex10
             }
             // For clonal scenarios the last two male rows stay blank; the male grid is hidden then
             // anyway.
-            if (scene.mp != MateSystem.Clonal )
+            if (scene.mp != MateSystem.Hermaphroditic )
             {
                 fg_Male[r, 0] = "Annual mortality after age " + scene.mba;
                 fg_Male[r++, fg_Male.Cols.Count - 1] = "dmfun[" + scene.mba + "]|fun,0,100";

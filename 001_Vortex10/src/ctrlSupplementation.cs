@@ -25,7 +25,7 @@ namespace Vortex10
             // "suppStart|int,1").
             fg_Supp.Cols.Count = fg_Female.Cols.Count = fg_Male.Cols.Count = scene.nPops + 2;
             fg_Supp.Cols[fg_Supp.Cols.Count - 1].Visible = fg_Female.Cols[fg_Female.Cols.Count - 1].Visible = fg_Male.Cols[fg_Male.Cols.Count - 1].Visible = false;
-            if(scene.mp == MateSystem.SelfingOnly)
+            if(scene.mp == MateSystem.Hermaphroditic)
             {
                 label2.Visible = false;
                 fg_Male.Visible = false;
@@ -60,7 +60,7 @@ namespace Vortex10
             fg_Female[scene.fba, 0] = "Supplement from after age " + scene.fba.ToString();
             fg_Female[scene.fba, fg_Female.Cols.Count - 1] = "sffun[" + scene.fba.ToString() + "]|fun,0,100";
 
-            if (scene.mp != MateSystem.SelfingOnly)
+            if (scene.mp != MateSystem.Hermaphroditic)
             {
                 for (int i = 1; i < scene.mba; i++)
                 {
@@ -80,7 +80,7 @@ namespace Vortex10
                 fg_Female[1, 0] = "Supplement from age 0 to 1";
                 fg_Female[1, fg_Supp.Cols.Count - 1] = "sffun[0]|fun,0,100";
 
-                if(scene.mp != MateSystem.SelfingOnly)
+                if(scene.mp != MateSystem.Hermaphroditic)
                 {
                     fg_Male.Rows.Insert(1);
                     fg_Male[1, 0] = "Supplement from age 0 to 1";

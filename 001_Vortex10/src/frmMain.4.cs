@@ -11,6 +11,7 @@ namespace Vortex10
     {
     public partial class frmMain : System.Windows.Forms.Form
         {
+#if false // older copy of UpdateTableAndPlot; the fuller one in frmMain.2.cs is built
         /// <summary> Resize the Trajectory Graphs Tab plot and data grid.
         /// </summary>
         private void UpdateTableAndPlot()
@@ -715,6 +716,7 @@ namespace Vortex10
                 }
             return;
             }   // end UpdateTableAndPlot
+#endif
 
 
         /// <summary> From a desired interval between two values, calculate the major tick interval and the minor tick interval.

@@ -526,7 +526,7 @@ namespace Vortex10
             try
             {
                 WebClient objWebClient = new WebClient();
-                byte[] arrData = objWebClient.DownloadData("https://updates.example/software/vortex10version.php");
+                byte[] arrData = objWebClient.DownloadData(System.Configuration.ConfigurationManager.AppSettings["UpdateAddress"]);
                 string newVers = Encoding.ASCII.GetString(arrData, 0, arrData.Length);
                 objWebClient.Dispose();
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using vortex10lib;
 using System.Drawing.Imaging;
-using vdUtils;
 using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
 using System.Linq;

@@ -347,7 +347,7 @@ namespace Vortex10
                 string file = ((ToolStripItem)sender).ToString();
 
                 // Launch Vortex with recent project
-                if (NormeVia.FileExists(file.Substring(file.IndexOf(":\\") - 1).Trim())) { LoadProject(file.Substring(file.IndexOf(":\\") - 1).Trim(), false); }
+                if (NormeVia.FileExists(file.Substring(Math.Max(file.IndexOf(":\\") - 1, file.IndexOf('/'))).Trim())) { LoadProject(file.Substring(Math.Max(file.IndexOf(":\\") - 1, file.IndexOf('/'))).Trim(), false); }
             }
         }
 

@@ -50,7 +50,7 @@ namespace Vortex10
                 if (daysSinceOpen > 30)
                 {
                     System.Net.WebClient webClient = new System.Net.WebClient();
-                    byte[] output = webClient.DownloadData("https://updates.example/software/vortex10version.php");
+                    byte[] output = webClient.DownloadData(System.Configuration.ConfigurationManager.AppSettings["UpdateAddress"]);
                     ver = System.Text.Encoding.ASCII.GetString(output, 0, output.Length);
                     webClient.Dispose();
                     string[] versplit = ver.Split('.');
@@ -141,6 +141,7 @@ namespace Vortex10
         {
             // ver holds the raw text downloaded in the constructor.
             frmUpdate f = new frmUpdate(ver);
+            f.ShowDialog();
         }
 
         protected override void Dispose(bool disposing)

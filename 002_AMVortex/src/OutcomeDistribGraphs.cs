@@ -65,13 +65,12 @@ namespace AMVortex
                 double curMax = newMin + bin;
                 foreach (double v in tmpVal)
                 {
-                    if (v > curMax)
+                    while (v > curMax)
                     {
                         tmpYs.Add(count);
                         curMax += bin;
                         count = 0;
                     }
-                    else
                     {
                         count++;
                     }
@@ -93,7 +92,7 @@ namespace AMVortex
             List<double> truthLineXs = new List<double>();
             List<double> truthLineYs = new List<double>();
             int truthIndex = -1;
-            newBin = newMin;
+            newBin = isMinZero ? newMin : newMin - bin;
             // The x labels are built from the first distribution's length, so at least one label
             // is required.
             int len = YDistribs[0].Count;

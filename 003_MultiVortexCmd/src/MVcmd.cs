@@ -77,7 +77,7 @@ namespace MultiVortexCmd
                     }
 
 					// The tool is looked for in the same folder as this launcher.
-					string sExePath = Application.ExecutablePath.Substring(0, (Application.ExecutablePath.LastIndexOf("\\"))) + "\\Vortex10Command.exe";
+					string sExePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "Vortex10Command.exe");
 
                     for (iRun = 0; iRun < Cores; iRun++) // start each of the artificers in it's own OS level process...
 					{

@@ -47,7 +47,7 @@ namespace vortex10lib
 								// so only females that pass the draw enter the breeding pool.
 								if (newRand.NextDouble() > p.getlit()) women.Add(a);
 							}
-							if ((mp == MateSystem.Polygamy) || (mp == MateSystem.Simple) || (mp == MateSystem.Hermaphroditic)) a.emptyMates();
+							if ((mp == MateSystem.Polygamy) || (mp == MateSystem.Monogamy) || (mp == MateSystem.Hermaphroditic)) a.emptyMates();
 							else if (a.age > fmaxba) a.freemate();
 							else if ((p.mateSplit != null) && (p.mateSplit.ToString() != "") && (a.mates[0] != null))
 							{	fillDadVars (a, a.mates[0]);
@@ -95,7 +95,7 @@ namespace vortex10lib
 									a.mates[0] = an;									
 								}
 
-								if ((mp == MateSystem.Simple) || (mp == MateSystem.LTMonogamy))   // Monogamy: a resets an's mate list
+								if ((mp == MateSystem.Monogamy) || (mp == MateSystem.LTMonogamy))   // Monogamy: a resets an's mate list
 								{	an.freemate();
 									an.mates.Add(a);
 									men.Remove(an);
@@ -111,7 +111,7 @@ namespace vortex10lib
 								}
 							}
 							else
-							{	if ((mp == MateSystem.Simple) || (mp == MateSystem.LTMonogamy))   // Monogamy: a resets an's mate list
+							{	if ((mp == MateSystem.Monogamy) || (mp == MateSystem.LTMonogamy))   // Monogamy: a resets an's mate list
 								{	a.mates.Clear();
 									a.mates.Add(an);
 									men.Remove(a);
@@ -255,7 +255,7 @@ namespace vortex10lib
 							{	if (matetriesIS > 0) isvars[matetriesIS-1] = dam.isstates[matetriesIS-1] = p.matetries + 1;
 								continue;
 							}
-							if ((mp == MateSystem.Simple) || (mp == MateSystem.LTMonogamy))
+							if ((mp == MateSystem.Monogamy) || (mp == MateSystem.LTMonogamy))
 							{	sire.mates.Clear();
 								sire.mates.Add(dam);
 								men.Remove(sire);

@@ -7,41 +7,8 @@ using System.Runtime.InteropServices;
 
 namespace vortex10lib
 {
-    public class Scenario
+    public partial class Scenario
     {
-        public bool popbase;
-        public bool ST;
-        public bool isSTbase;
-        public bool isAM;
-        public bool excludeLastPop;
-        public bool includeExtinctGDTallies;
-        public int nCensus;
-        public int pstates;
-        public int gstates;
-        public List<statevar> gsfuncs;
-        public bool Hermaphroditic;
-        public v10Project vpj;
-        public MetaPopulation metapop;
-        public double[] gsvars;
-
-        private string sumfilename;
-        public int ctCensus;
-        private double rnr;
-        private double esd;
-        private StreamWriter outWriter;
-        private List<double> pren;
-        public double pe;
-        private int tne;
-        private double rnre;
-        public string name;
-        public int nYears;
-        public int nRuns;
-        public int nPops;
-        public int fba;
-        public int mba;
-        public MateSystem mp;
-        public int lloci;
-        public bool hasNe;
 
         private void outyear(Population pop, int y)
         {

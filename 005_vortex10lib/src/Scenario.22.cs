@@ -555,22 +555,6 @@ namespace vortex10lib
         }
         #endregion
         #region private fields
-        struct FieldPlace
-        {
-            public int GAN;
-            public int Dam;
-            public int Sire;
-            public int Age;
-            public int BDate;
-            public int DDate;
-            public int Sex;
-            public int Population;
-            public int Selected;
-            public int Alive;
-            public List<int> ISv;
-            public int alleles;
-            public int mtDNA;
-        }
         #endregion
         #region custom functions
         /// <summary>

@@ -333,7 +333,7 @@ namespace vortex10lib
                                 int pa = j + 1;
                                 string sexStr = "F";
                                 if (m.sex == Sex.Male) sexStr = "M";
-                                int imm = m.Inbreed;
+                                double imm = m.Inbreed;
                                 output.WriteLine();
                                 output.Write("P" + pa.ToString() + "; I" + m.ID.ToString() + "; " + sexStr + "; " + m.age.ToString() + ", ");
                                 for (int i = 0; i < nnloci; i++)
