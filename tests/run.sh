@@ -13,6 +13,7 @@ if [ ${#need[@]} -gt 0 ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y --no-install-recommends "${need[@]}"
 fi
 dotnet build Vortex.slnx -c Release -nologo -v q
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner is copied beside the exes, since the library looks for the worker beside the running exe.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* bin/
 export MONO_IOMAP=all
-xvfb-run -a mono "$runner" bin/Tests.dll -parallel none -noshadow
+xvfb-run -a mono bin/xunit.console.exe bin/Tests.dll -parallel none -noshadow

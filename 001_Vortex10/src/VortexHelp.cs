@@ -43,6 +43,7 @@ namespace Vortex10Help
                 texts.Add(WebUtility.HtmlDecode(m.Groups[2].Value).ToUpper() + "\r\n\r\n" + WebUtility.HtmlDecode(body).Trim());
             }
             lstTopics.SelectedIndexChanged += delegate { txtTopic.Text = texts[lstTopics.SelectedIndex]; };
+            ActiveControl = lstTopics;
         }
 
         /// <summary>

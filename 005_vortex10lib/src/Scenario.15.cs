@@ -906,9 +906,7 @@ namespace vortex10lib
                         }
                         else { metap.sste = 0; }
 
-                        // Adds 1 to the mean extinction time, which preport does not do. Output
-                        // from the two methods differs by this offset.
-                        metap.ste = 1 + metap.ste / ene;
+                        metap.ste = metap.ste / ene;
                     }
                     else
                     {
