@@ -6,8 +6,8 @@ namespace V10FunctionEditor
 {
     /// <summary>
     /// Edits a formula (kept without its leading "=" in sfunc) and tests it with the scenario's
-    /// own testEvaluator, showing its value for the scenario's starting values. When the text
-    /// is not written back (editable false), the editor only closes.
+    /// own testEvaluator, showing its value for the default test values of the variables. When
+    /// the text is not written back (editable false), the editor only closes.
     /// </summary>
     public class V10FunctionEditForm : Form
     {
@@ -34,6 +34,7 @@ namespace V10FunctionEditor
             lblResult.Name = "lblResult";
             btnOK.SetBounds(390, 164, 75, 26);
             btnOK.Text = "OK";
+            btnOK.Name = "btnOK";
             btnOK.Click += delegate { sfunc = txtFunc.Text.Trim().TrimStart('='); DialogResult = DialogResult.OK; };
             btnCancel.SetBounds(475, 164, 75, 26);
             btnCancel.Text = "Cancel";
@@ -59,7 +60,7 @@ namespace V10FunctionEditor
             object o = scene.translateObject("=" + txtFunc.Text.Trim().TrimStart('='));
             int test = scene.testEvaluator(o);
             if (test == 1)
-                lblResult.Text = "The formula is valid. With the scenario's starting values it gives " + scene.GetObjVal(o).ToString("0.####") + ".";
+                lblResult.Text = "The formula is valid. With the default test values of the variables it gives " + scene.GetObjVal(o).ToString("0.####") + ".";
             else if (test == 0)
                 lblResult.Text = o is double ? "A constant: " + ((double)o).ToString() : "Not a formula that can be tested here.";
             else

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using vortex10lib;
+using Vortex10;
+using Xunit;
+
+namespace Tests
+{
+    public class GuiDialogTests
+    {
+        static T Find<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        static v10Project NewProject(int scenes)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "GuiDialogTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            v10Project vpj = new v10Project(Path.Combine(dir, "T.xml"), true);
+            if (scenes > 1) vpj.copyScenario(vpj.scenes[0], scenes - 1);
+            return vpj;
+        }
+
+        [Fact]
+        public void GetValueRefusesAnOutOfRangeValueAndTakesAGoodOne()
+        {
+            frmGetValue dlg = new frmGetValue("Number of Copies", "How many copies?", "1", "int", "1", "100");
+            DialogResult afterBad = DialogResult.Abort;
+            string error = null;
+            dlg.Shown += delegate
+            {
+                Find<TextBox>(dlg, "txtValue").Text = "101";
+                Find<Button>(dlg, "btnOK").PerformClick();
+                afterBad = dlg.DialogResult;
+                error = Find<Label>(dlg, "lblError").Text;
+                Find<TextBox>(dlg, "txtValue").Text = "7";
+                Find<Button>(dlg, "btnOK").PerformClick();
+            };
+            Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+            Assert.Equal(DialogResult.None, afterBad);
+            Assert.Contains("integer", error);
+            Assert.Equal("7", dlg.GetValue);
+        }
+
+        [Fact]
+        public void GetValueRefusesTextForADouble()
+        {
+            frmGetValue dlg = new frmGetValue("Mate Monopolization", "Mean # mates / successful sire", "abc", "double", "0", "");
+            DialogResult afterBad = DialogResult.Abort;
+            dlg.Shown += delegate
+            {
+                Find<Button>(dlg, "btnOK").PerformClick();
+                afterBad = dlg.DialogResult;
+                dlg.Close();
+            };
+            dlg.ShowDialog();
+            Assert.Equal(DialogResult.None, afterBad);
+        }
+
+        [Fact]
+        public void RecentProjectsAreKeptNewestFirstAndOpened()
+        {
+            string listFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Vortex10", "RecentProjects.txt");
+            string saved = File.Exists(listFile) ? File.ReadAllText(listFile) : null;
+            try
+            {
+                frmRecentProjects.UpdateFileList("A", "/data/A.xml");
+                frmRecentProjects.UpdateFileList("B", "/data/B.xml");
+                List<string> list = frmRecentProjects.UpdateFileList("A", "/data/A.xml");
+                Assert.Equal("A - /data/A.xml", list[0]);
+                Assert.Equal("B - /data/B.xml", list[1]);
+                Assert.Equal(1, list.FindAll(s => s.EndsWith("/data/A.xml")).Count);
+
+                frmRecentProjects dlg = new frmRecentProjects();
+                dlg.Shown += delegate
+                {
+                    Find<ListBox>(dlg, "lstFiles").SelectedIndex = 1;
+                    Find<Button>(dlg, "btnOK").PerformClick();
+                };
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                Assert.Equal("/data/B.xml", dlg.ProjectFile);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(listFile); else File.WriteAllText(listFile, saved);
+            }
+        }
+
+        [Fact]
+        public void RunScenariosGivesTheTickedScenariosAndThePauseMode()
+        {
+            v10Project vpj = NewProject(3);
+            frmRunScenarios dlg = new frmRunScenarios(vpj);
+            dlg.Shown += delegate
+            {
+                Find<CheckedListBox>(dlg, "chkScenes").SetItemChecked(1, false);
+                Find<ComboBox>(dlg, "cboStep").SelectedIndex = 2;
+                Find<Button>(dlg, "btnOK").PerformClick();
+            };
+            Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+            Assert.Equal(new List<int> { 0, 2 }, dlg.IncludeScenes);
+            Assert.Equal(2, dlg.Stepwise);
+        }
+
+        [Fact]
+        public void ReorderMovesTheScenarioInTheProject()
+        {
+            v10Project vpj = NewProject(2);
+            string first = vpj.scenes[0].name;
+            frmReorderScenarios dlg = new frmReorderScenarios(vpj);
+            dlg.Shown += delegate
+            {
+                Find<Button>(dlg, "btnDown").PerformClick();
+                dlg.Close();
+            };
+            dlg.ShowDialog();
+            Assert.Equal(first, vpj.scenes[1].name);
+            Assert.Equal(first, vpj.scenarioNames[1]);
+        }
+
+        [Fact]
+        public void FunctionEditorTestsTheFormulaWithTheScenario()
+        {
+            v10Project vpj = NewProject(1);
+            V10FunctionEditor.V10FunctionEditForm dlg = new V10FunctionEditor.V10FunctionEditForm();
+            dlg.loadFunEditor("N*2", vpj.scenes[0], true);
+            string good = null, bad = null;
+            dlg.Shown += delegate
+            {
+                Find<Button>(dlg, "btnTest").PerformClick();
+                good = Find<Label>(dlg, "lblResult").Text;
+                Find<TextBox>(dlg, "txtFunc").Text = "N*(2";
+                Find<Button>(dlg, "btnTest").PerformClick();
+                bad = Find<Label>(dlg, "lblResult").Text;
+                Find<TextBox>(dlg, "txtFunc").Text = "=N*3";
+                Find<Button>(dlg, "btnOK").PerformClick();
+            };
+            Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+            Assert.Contains("valid", good);
+            Assert.Contains("cannot be evaluated", bad);
+            Assert.Equal("N*3", dlg.sfunc);
+        }
+
+        [Fact]
+        public void ReadFileToListGivesNullForAMissingFile()
+        {
+            Assert.Null(NormeVia.ReadFileToList(Path.Combine(Path.GetTempPath(), "no-such-file.sum")));
+        }
+
+        [Fact]
+        public void ExportFlexGridWritesOneTabSeparatedLinePerRow()
+        {
+            C1FlexGrid grid = new C1FlexGrid();
+            grid.Rows.Count = 2;
+            grid.Cols.Count = 3;
+            grid[0, 0] = "Year"; grid[0, 1] = "N"; grid[0, 2] = "SD";
+            grid[1, 0] = 1; grid[1, 1] = 48.5; grid[1, 2] = null;
+            string file = Path.GetTempFileName();
+            JPUtils.ExportFlexGrid(grid, file);
+            Assert.Equal(new[] { "Year\tN\tSD", "1\t48.5\t" }, File.ReadAllLines(file));
+        }
+    }
+}
