@@ -1047,9 +1047,9 @@ namespace Vortex10
                 chartTG.ChartGroups.Group1.ChartType = Chart2DTypeEnum.HiLoOpenClose;
                 chartTG.ChartGroups.Group1.HiLoData.FullWidth = true;
                 // Seeded from the base result so the baseline markers stay inside the Y range when
-                // a base row was read.
-                double minY = Convert.ToDouble(BaseResult);
-                double maxY = Convert.ToDouble(BaseResult);
+                // a base row was read; without one, from the first variable's low end.
+                double minY = (BaseResult != -999.999) ? BaseResult : mins[0];
+                double maxY = (BaseResult != -999.999) ? BaseResult : mins[0];
                 C1.Win.C1Chart.ChartDataSeries w = new C1.Win.C1Chart.ChartDataSeries();
                 chartTG.ChartGroups.Group1.ChartData.SeriesList.Add(w);
                 w.LineStyle.Color = colorList[0]; 
@@ -1064,12 +1064,12 @@ namespace Vortex10
                     w.X.Add(k + 1);
                     w.Y.Add(mins[k]);
                     w.Y2.Add(mins[k]);
-                    double tempy = Convert.ToDouble(mins[k]);
+                    double tempy = Math.Min(mins[k], maxs[k]);
                     if (tempy < minY)
                         minY = tempy;
                     w.Y1.Add(maxs[k]);
                     w.Y3.Add(maxs[k]);
-                    tempy = Convert.ToDouble(maxs[k]);
+                    tempy = Math.Max(mins[k], maxs[k]);
                     if (tempy > maxY)
                         maxY = tempy;
                 }

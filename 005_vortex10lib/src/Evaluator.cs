@@ -350,7 +350,6 @@ namespace EvaluatorLibrary
 
         private static int N(Ctx c, Node n) { return (int)Math.Round(n.Ev(c)); }
         private static double A(Ctx c, double[] a, int i) { return c.check ? 1 : a[i]; }
-        private static double One(Ctx c, Node[] a) { if (a.Length != 1) throw new ArgumentException(); return a[0].Ev(c); }
         private static int Seed(Ctx c, Node n) { return unchecked((int)(long)Math.Round(n.Ev(c))); }
 
         private static List<double> L(Ctx c, List<List<double>> h, int n)
@@ -413,14 +412,6 @@ namespace EvaluatorLibrary
             // GDISTm(i;j): the genetic distance between populations i and j, in the lists after the m population states.
             { "GDIST", (c, a) => Item(L(c, c.ph, N(c, a[0]) + N(c, a[1])), N(c, a[2]) - 1) },
             { "MIN", (c, a) => Fold(c, a, Math.Min) },
-            { "MAX", (c, a) => Fold(c, a, Math.Max) },
-            { "ABS", (c, a) => Math.Abs(One(c, a)) },
-            { "EXP", (c, a) => Math.Exp(One(c, a)) },
-            { "LN", (c, a) => Math.Log(One(c, a)) },
-            { "LOG", (c, a) => Math.Log10(One(c, a)) },
-            { "SQRT", (c, a) => Math.Sqrt(One(c, a)) },
-            { "INT", (c, a) => Math.Floor(One(c, a)) },
-            { "IF", (c, a) => (a[0].Ev(c) != 0) ? a[1].Ev(c) : a[2].Ev(c) },
             // SCHOOSE(seed;v1;...;vn): one of the values, the same one for the same seed.
             { "SCHOOSE", (c, a) => a[1 + new Random(Seed(c, a[0])).Next(a.Length - 1)].Ev(c) },
             // SUNIFORM(min;max;seed): uniform between min and max, the same for the same seed.

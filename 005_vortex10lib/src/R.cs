@@ -16,6 +16,7 @@ namespace EvaluatorLibrary
     {
         private const string Marker = "#EvaluatorLibrary.R.done#";
         private static Process proc;
+        private static string lastError;
         private static readonly object sync = new object();
 
         /// <summary>
@@ -27,12 +28,15 @@ namespace EvaluatorLibrary
         }
 
         /// <summary>
-        /// The first number of the R expression's value (NaN for NA); an R error is reported as an
-        /// exception.
+        /// The first number of the R expression's value. NaN when R gives none or fails (the R
+        /// message goes to stderr): formulas are also evaluated before a scenario's R file is
+        /// sourced (deterministic calculations), and those must not stop the run.
         /// </summary>
         internal static double Reval(string code)
         {
-            List<string> reply = Run("cat(sprintf(\"%.17g\", as.numeric(eval(parse(text = \"" + Esc(code) + "\"), envir = globalenv()))[1]), \"\\n\")", code);
+            List<string> reply;
+            try { reply = Run("cat(sprintf(\"%.17g\", as.numeric(eval(parse(text = \"" + Esc(code) + "\"), envir = globalenv()))[1]), \"\\n\")", code); }
+            catch (InvalidOperationException e) { if (e.Message != lastError) Console.Error.WriteLine(lastError = e.Message); return double.NaN; }
             double d;
             if (reply.Count > 0 && double.TryParse(reply[reply.Count - 1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return d;
             return double.NaN;
