@@ -148,7 +148,7 @@ namespace Vortex10
             this.fg_GM.ColumnInfo = "4,1,0,0,0,95,Columns:0{Width:260;}\t";
             this.fg_GM.Rows.Count = 12;
             this.fg_GM.Rows.DefaultSize = 22;
-            this.fg_GM.Size = new System.Drawing.Size(610, 292);
+            this.fg_GM.Size = new System.Drawing.Size(610, 320);
             this.fg_GM.TabIndex = 17;
             this.fg_GM.Tag = "Genetic management of pairings in each population.";
             this.fg_GM.ValidateEdit += new C1.Win.C1FlexGrid.ValidateEditEventHandler(this.fg_ValidateEdit);

@@ -205,7 +205,7 @@ namespace Vortex10
             this.fg_Repro.ColumnInfo = "4,1,0,0,0,95,Columns:0{Width:260;}\t";
             this.fg_Repro.Rows.Count = 6;
             this.fg_Repro.Rows.DefaultSize = 22;
-            this.fg_Repro.Size = new System.Drawing.Size(610, 160);
+            this.fg_Repro.Size = new System.Drawing.Size(610, 180);
             this.fg_Repro.TabIndex = 24;
             this.fg_Repro.Tag = "Density dependence of the percent of females breeding.";
             this.fg_Repro.ValidateEdit += new C1.Win.C1FlexGrid.ValidateEditEventHandler(this.fg_ValidateEdit);

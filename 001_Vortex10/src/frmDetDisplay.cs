@@ -19,7 +19,9 @@ namespace Vortex10
             StartPosition = FormStartPosition.CenterParent;
             TextBox txt = new TextBox { Name = "txtDet", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
             txt.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9);
-            Controls.Add(txt);
+            Button btnClose = new Button { Text = "Close", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            Controls.AddRange(new Control[] { txt, btnClose });
+            CancelButton = btnClose;
 
             StringBuilder sb = new StringBuilder();
             if (!scene.updateDetInitN())

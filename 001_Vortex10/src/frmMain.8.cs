@@ -373,7 +373,7 @@ namespace Vortex10
             // assumed to be a dot plus a three-letter extension. For example,
             // "C:\\Data\\Wolves.vpj" gives "Wolves". A file name shorter than four characters
             // makes Substring throw.
-            string tempfilename = projectFile.Substring(projectFile.LastIndexOf("\\") + 1);
+            string tempfilename = projectFile.Substring(projectFile.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             VPJ.name = tempfilename.Substring(0, tempfilename.Length - 4);
             SetTitleBar();
             // Records this project in the recent-files list and gets back the list to show, so the

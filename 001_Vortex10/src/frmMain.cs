@@ -662,7 +662,7 @@ namespace Vortex10
         private void tscboCurrent_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Check to see if this annoying combobox is a-changin'
-            if (noChange)
+            if (noChange || tscboCurrent.SelectedIndex < 0)
             {
                 noChange = false;
                 return;

@@ -307,7 +307,7 @@ namespace vortex10lib
 					if (ix >= nPCs)
 						ix = 0;
 				}
-				string apath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Vortex10Command.exe";
+				string apath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Vortex10Command.exe");
 				for (int n = 0; n < nPCs; n++)
 				{
 					if (STbase.STAllOutput)
@@ -467,7 +467,7 @@ namespace vortex10lib
 					if (ix >= nPCs)
 						ix = 0;
 				}
-				string apath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Vortex10Command.exe";
+				string apath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Vortex10Command.exe");
 				for (int n = 0; n < nPCs; n++)
 				{
 					if (STbase.STAllOutput)
@@ -619,7 +619,7 @@ namespace vortex10lib
 					if (ix >= nPCs)
 						ix = 0;
 				}
-				string apath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Vortex10Command.exe";
+				string apath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Vortex10Command.exe");
 				for (int n = 0; n < nPCs; n++)
 				{
 					if (STbase.STAllOutput)

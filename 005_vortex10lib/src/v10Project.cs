@@ -1001,7 +1001,7 @@ namespace vortex10lib
                     if (jx >= multiX) jx = 0;
                 }
 
-                string exepath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Vortex10Command.exe";
+                string exepath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Vortex10Command.exe");
                 for (j = 0; j < multiX; j++)
                 {
                     if (scenes[sc].STAllOutput) patharg[j] += " ALL";

@@ -59,7 +59,7 @@ namespace Tests
             v10Project vpj = new v10Project(file, false);
             string name = vpj.scenes[0].name;
             Task<bool> run = Task.Run(() => vpj.repeatScenario(0, 2, 2));
-            Assert.True(run.Wait(TimeSpan.FromMinutes(3)), "no _Done files came");
+            Assert.True(run.Wait(TimeSpan.FromMinutes(1)), "no _Done files came");
             Assert.True(run.Result, vpj.v10Error);
             Assert.True(File.Exists(vpj.outpath + "Proj_" + name + "(1).stdat"));
             Assert.True(File.Exists(vpj.outpath + "Proj_" + name + "(2).stdat"));
