@@ -148,7 +148,8 @@ namespace Vortex10
         }
 
         /// <summary>
-        /// Prints the text line by line, starting a new page when the margins are full.
+        /// Prints the text line by line, starting a new page when the margins are full. Each page
+        /// is drawn into an image first, since Mono's printer graphics misplace DrawString text.
         /// </summary>
         static void PrintText(string text, Font font)
         {
@@ -157,12 +158,22 @@ namespace Vortex10
             PrintDocument doc = new PrintDocument();
             doc.PrintPage += delegate (object s, PrintPageEventArgs e)
             {
-                float y = e.MarginBounds.Top;
-                float h = font.GetHeight(e.Graphics);
-                while (next < lines.Length && y + h <= e.MarginBounds.Bottom)
+                Rectangle m = e.MarginBounds;
+                using (Bitmap page = new Bitmap(m.Width * 3, m.Height * 3))
                 {
-                    e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
-                    y += h;
+                    using (Graphics g = Graphics.FromImage(page))
+                    using (Font f = new Font(font.FontFamily, font.SizeInPoints * 100 / 72, font.Style, GraphicsUnit.Pixel))
+                    {
+                        g.Clear(Color.White);
+                        g.ScaleTransform(3, 3);
+                        float y = 0, h = font.GetHeight(100);
+                        while (next < lines.Length && y + h <= m.Height)
+                        {
+                            g.DrawString(lines[next++], f, Brushes.Black, 0, y);
+                            y += h;
+                        }
+                    }
+                    e.Graphics.DrawImage(page, m);
                 }
                 e.HasMorePages = next < lines.Length;
             };
@@ -173,7 +184,10 @@ namespace Vortex10
         {
             PrintDialog dlg = new PrintDialog();
             dlg.Document = doc;
-            if (dlg.ShowDialog() == DialogResult.OK) doc.Print();
+            if (dlg.ShowDialog() != DialogResult.OK) return;
+            // Without a printer (e.g. no CUPS queue under Mono) the print fails; say why.
+            try { doc.Print(); }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "Print"); }
         }
 
         /// <summary>

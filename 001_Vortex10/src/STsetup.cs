@@ -42,7 +42,8 @@ namespace Vortex10
             foreach (string col in new string[] { "Label", "Description", "Base", "Min", "Max", "Increment", "Values (a;b;c)" })
                 dgvVars.Columns.Add(col, col);
             dgvVars.Columns[0].ReadOnly = true;
-            dgvVars.Columns[1].Width = 220;
+            dgvVars.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            dgvVars.Columns[1].FillWeight = 250;
             Place(radioSampled, 10, 275, 150, "Sampled, samples:").Checked = true;
             Place(radioLHS, 10, 300, 150, "Latin hypercube");
             Place(radioSingleFactor, 10, 325, 150, "Single-factor");
