@@ -170,6 +170,7 @@ namespace Vortex10
             ST.STvars.Clear();
             foreach (object[] v in vars)
                 ST.addSTvar((string)v[0], null, null, (double)v[1], (double)v[2], (double)v[3], (double)v[4], (List<double>)v[5]);
+            ShowST();
             return true;
         }
 
