@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using vortex10lib;
@@ -59,6 +61,30 @@ namespace Tests
             };
             dlg.ShowDialog();
             Assert.Equal(DialogResult.None, afterBad);
+        }
+
+        [Fact]
+        public void TheStartDialogAfterAMonthAsksForTheVersionAndShowsTheUpdateLink()
+        {
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:18765/");
+            server.Start();
+            server.BeginGetContext(ar =>
+            {
+                HttpListenerContext c = server.EndGetContext(ar);
+                byte[] reply = Encoding.ASCII.GetBytes("99.0.0");
+                c.Response.OutputStream.Write(reply, 0, reply.Length);
+                c.Response.Close();
+            }, null);
+            try
+            {
+                using (frmStart f = new frmStart(31))
+                {
+                    f.Show();
+                    Assert.True(Find<LinkLabel>(f, "lnkUpdates").Visible);
+                }
+            }
+            finally { server.Stop(); }
         }
 
         [Fact]

@@ -180,6 +180,47 @@ namespace Tests
         }
 
         [Fact]
+        public void ScenarioOptionsDensityDependenceAndAFormulaCriterionComeBackOnReopening()
+        {
+            string file = TwoScenarioProject("Options");
+            using (frmMain f = Open(file, false))
+            {
+                Get<TextBox>(f, "txt_censusRuns").Text = "3";
+                Scenario s = f.VPJ.scenes[0];
+                s.delayMort0 = true;
+                s.pops[0].DDRepro = true;
+                s.pops[0].DDP0 = "40";
+                s.pops[0].DDPK = "20";
+                s.pops[0].GMcriteria = "=N>20";
+                Call(f, "menuFileSave_Click");
+                Answer(() => f.Dispose(), "No");
+            }
+            Scenario r = new v10Project(file, false).scenes[0];
+            Assert.Equal(3, r.censusRuns);
+            Assert.True(r.delayMort0);
+            Assert.True(r.pops[0].DDRepro);
+            Assert.Equal(new[] { "40", "20" }, new[] { r.pops[0].DDP0.ToString(), r.pops[0].DDPK.ToString() });
+            Assert.Equal("N>20", r.pops[0].GMcriteria.ToString().TrimStart('='));
+        }
+
+        [Fact]
+        public void ARenamedScenarioLetsItsButtonSwitchAndKeepsItsNameAfterReorder()
+        {
+            string file = TwoScenarioProject("Rename");
+            using (frmMain f = Open(file, false))
+            {
+                ToolStripComboBox current = (ToolStripComboBox)typeof(frmMain).GetField("tscboCurrent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                ToolStrip strip = (ToolStrip)typeof(frmMain).GetField("toolStripInputScenarios", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                Get<TextBox>(f, "txt_name").Text = "Owls";
+                strip.Items.OfType<ToolStripButton>().Single(b => b.Text == "Default Scenario-Copy").PerformClick();
+                Assert.Equal("Default Scenario-Copy", Get<TextBox>(f, "txt_name").Text);
+                Answer(() => Call(f, "tsbReorderScenarios_Click"));
+                Assert.Equal(new[] { "Owls", "Default Scenario-Copy" }, current.Items.Cast<string>());
+                Answer(() => f.Dispose(), "No");
+            }
+        }
+
+        [Fact]
         public void QuittingAsksToSaveCancelKeepsTheWindowAndYesSavesIt()
         {
             string file = ProjectFile("Quit");

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
+using C1.Win.C1FlexGrid;
 using Vortex10;
 using vortex10lib;
 using Xunit;
@@ -13,7 +14,7 @@ namespace Tests
     public class STTests
     {
         // A saved, reopened project (two populations, 3 iterations of 5 years) with a factorial analysis "ST" of one variable over 1, 2 and 3.
-        static v10Project MakeST(int cpus)
+        static v10Project MakeST(int cpus, bool singleFactor = false)
         {
             string dir = Path.Combine(Path.GetTempPath(), "st_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -25,6 +26,7 @@ namespace Tests
             STscenario st = new STscenario(vpj, vpj.scenes[0], "ST");
             st.Sampled = false;
             st.addSTvar("Test var", null, null, 2, 1, 3, 1, new List<double>());
+            if (singleFactor) { st.SingleFactor = true; st.addSTvar("Second var", null, null, 4, 4, 5, 1, new List<double>()); }
             Assert.True(vpj.SaveProject(file), vpj.v10Error);
             vpj = new v10Project(file, false);
             vpj.quietRuns = true;
@@ -79,6 +81,28 @@ namespace Tests
                 }
                 Assert.Equal(3, lines.Count);
                 Assert.Equal(6, lines[0].X.Length);
+            }
+        }
+
+        // Single factor over two variables, 1..3 then 4..5, on two populations: the runs' rows are binned by their run numbers.
+        [Fact]
+        public void TheSingleFactorSpiderPlotBinsEachRunUnderItsOwnVariable()
+        {
+            v10Project vpj = MakeST(1, true);
+            Assert.True(vpj.STs[0].runSTs(false, false));
+            string stsum = vpj.outpath + "Proj_ST.stsum";
+            List<string> lines = new List<string> { File.ReadLines(stsum).First() };
+            for (int k = 1; k <= 5; k++)
+                foreach (string pop in new[] { "Pop1", "Pop2", "Meta" })
+                    lines.Add("ST(" + k + ");3;" + pop + ";0;0;0;0;0;0;" + 100 * k + ";0;0;0;0;0;0;0;0;" + (k < 4 ? k : 2) + ";" + (k < 4 ? 4 : k));
+            File.WriteAllLines(stsum, lines);
+            using (frmSTgraphs g = new frmSTgraphs(vpj, null))
+            {
+                g.Show();
+                Find<ComboBox>(g, "cboTG_PlotMaster").SelectedIndex = 3;
+                C1FlexGrid grid = Find<C1FlexGrid>(g, "fgTG");
+                Assert.Equal(new object[] { "0.000; 100.000", "50.000; 200.000", "100.000; 300.000", "50.000; 400.000", "100.000; 500.000" },
+                    new[] { grid[2, 1], grid[2, 2], grid[2, 3], grid[3, 1], grid[3, 2] });
             }
         }
 

@@ -72,7 +72,8 @@ namespace Tests
         {
             string file = MakeProject(1, 2, 5);
             string done = Path.Combine(Path.GetDirectoryName(file), "VOutput", "Proj_Done.3");
-            Process p = Process.Start(Path.Combine(Bin, "Vortex10Command.exe"), "\"" + file + "\" \" 7 ST M3\"");
+            Process p = Process.Start(new ProcessStartInfo(Path.Combine(Bin, "Vortex10Command.exe"), "\"" + file + "\" \" 7 ST M3\"") { UseShellExecute = false, RedirectStandardError = true });
+            Assert.Contains("Scenario 7: could not be run", p.StandardError.ReadToEnd());
             Assert.True(p.WaitForExit(120000));
             Assert.True(File.Exists(done));
         }

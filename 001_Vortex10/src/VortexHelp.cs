@@ -39,7 +39,7 @@ namespace Vortex10Help
                 ids.Add(m.Groups[1].Value);
                 lstTopics.Items.Add(WebUtility.HtmlDecode(m.Groups[2].Value));
                 string body = Regex.Replace(m.Groups[3].Value, "</p>|<br\\s*/?>|</li>", "\r\n");
-                body = Regex.Replace(Regex.Replace(body, "<[^>]*>", ""), "[ \t]*\n[ \t\r\n]*", "\r\n");
+                body = Regex.Replace(Regex.Replace(body, "<[^>]*>", ""), "[ \t\r]*\n[ \t\r\n]*", "\r\n");
                 texts.Add(WebUtility.HtmlDecode(m.Groups[2].Value).ToUpper() + "\r\n\r\n" + WebUtility.HtmlDecode(body).Trim());
             }
             lstTopics.SelectedIndexChanged += delegate { txtTopic.Text = texts[lstTopics.SelectedIndex]; };

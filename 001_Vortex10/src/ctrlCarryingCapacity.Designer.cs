@@ -152,6 +152,7 @@ namespace Vortex10
             this.txt_KNfunc.Size = new System.Drawing.Size(385, 22);
             this.txt_KNfunc.TabIndex = 8;
             this.txt_KNfunc.Tag = "fun";
+            this.txt_KNfunc.Validating += new System.ComponentModel.CancelEventHandler(this.txt_Validating);
             // 
             // label3
             // 
@@ -212,6 +213,7 @@ namespace Vortex10
             this.txt_KPriority.Size = new System.Drawing.Size(51, 22);
             this.txt_KPriority.TabIndex = 122;
             this.txt_KPriority.Tag = "int";
+            this.txt_KPriority.Validating += new System.ComponentModel.CancelEventHandler(this.txt_Validating);
             this.txt_KPriority.Text = "0";
             this.txt_KPriority.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 
@@ -237,6 +239,7 @@ namespace Vortex10
             this.txt_KAllow.Size = new System.Drawing.Size(493, 22);
             this.txt_KAllow.TabIndex = 10;
             this.txt_KAllow.Tag = "fun";
+            this.txt_KAllow.Validating += new System.ComponentModel.CancelEventHandler(this.txt_Validating);
             this.txt_KAllow.Text = "1";
             this.txt_KAllow.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 

@@ -451,7 +451,7 @@ namespace Vortex10
             foreach (vortex10lib.Scenario s in VPJ.scenes)
             {
                 s.checkUndocOptions();
-                s.copyOldSpecialOptionsToScenario();
+                s.copyNewSpecialOptionsToScenario();
             }
             if (VPJ.v10Error != "OK")
             {

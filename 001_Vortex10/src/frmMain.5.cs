@@ -832,15 +832,15 @@ namespace Vortex10
             String topic = "TableContents";
             try
             {
-                if (tabMain.SelectedIndex == 0)
+                if (tabMain.SelectedTab == tbpProject)
                     topic = "ProjectSettings";
-                else if (tabMain.SelectedIndex == 1)
+                else if (tabMain.SelectedTab == tbpInput)
                 {
                     topic = "ScenarioSettings";
                     if (currentInputPageControl != null)
                         topic = currentInputPageControl.Name.Substring(4);
                 }
-                else if (tabMain.SelectedIndex == 2)
+                else if (tabMain.SelectedTab == tbpTextOutput)
                 {
                     topic = "TextOutput";
                     if (tabTextOutput.SelectedIndex == 0)
@@ -854,9 +854,9 @@ namespace Vortex10
                     if (tabTextOutput.SelectedIndex == 4)
                         topic = "STTables";
                 }
-                else if (tabMain.SelectedIndex == 3)
+                else if (tabMain.SelectedTab == tbpTablesGraphs)
                     topic = "TablesGraphs";
-                else if (tabMain.SelectedIndex == 4)
+                else if (tabMain.SelectedTab == tbpReport)
                     topic = "ProjectReport";
 
                 VortexHelp.LaunchHelp(topic);

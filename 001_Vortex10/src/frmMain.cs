@@ -507,10 +507,13 @@ namespace Vortex10
 
             if (tscboCurrent.SelectedItem.ToString() != sceneName)
             {
-                // Replacing the selected item raises SelectedIndexChanged. The flag makes that
-                // handler clear it and return, so the page is not rebuilt for the same scene.
+                // Replacing the selected item may raise SelectedIndexChanged (Mono raises none).
+                // The flag makes that handler return, so the page is not rebuilt for the same
+                // scene, and is cleared after the replacement.
+                VPJ.scenarioNames[tscboCurrent.SelectedIndex] = sceneName;
                 noChange = true;
                 tscboCurrent.Items[tscboCurrent.SelectedIndex] = sceneName;
+                noChange = false;
                 // Scenario buttons sit after sceneTSBIndex other items, in the same order as the
                 // combo box items.
                 toolStripInputScenarios.Items[sceneTSBIndex + tscboCurrent.SelectedIndex].Text = sceneName;

@@ -1861,10 +1861,12 @@ namespace Vortex10
                         maxVarToCheck = STanalysis.STvars.Count;
                         if (STanalysis.SingleFactor)
                         {
+                            // The run number k of the row's "Name(k)" says which variable it varies.
+                            int run = Convert.ToInt32(s[0].Substring(s[0].LastIndexOf('(') + 1).Trim().TrimEnd(')'));
                             for (int j = 0; j < STanalysis.STvars.Count; j++)
                             {
                                 imip += STanalysis.SVvals[j].Count;
-                                if (i - 2 < imip)
+                                if (run - 1 < imip)
                                 {
                                     minVarToCheck = j;
                                     break;

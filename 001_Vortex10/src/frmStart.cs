@@ -204,7 +204,7 @@ namespace Vortex10
             this.lnkNew.TabIndex = 3;
             this.lnkNew.TabStop = true;
             this.lnkNew.Text = "Begin a New Project";
-            this.lnkNew.TextAlign = ContentAlignment.MiddleCenter;
+            this.lnkNew.TextAlign = ContentAlignment.MiddleLeft;
             this.lnkNew.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkNew_LinkClicked);
             // 
             // lnkOpenExisting
@@ -230,7 +230,7 @@ namespace Vortex10
             this.lnkQuit.TabIndex = 6;
             this.lnkQuit.TabStop = true;
             this.lnkQuit.Text = "Quit";
-            this.lnkQuit.TextAlign = ContentAlignment.MiddleCenter;
+            this.lnkQuit.TextAlign = ContentAlignment.MiddleLeft;
             this.lnkQuit.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkQuit_LinkClicked);
             // 
             // label1

@@ -38,6 +38,11 @@ namespace Vortex10Command
                 if (quiet) vpj.quietRuns = true;
                 foreach (int i in scenarios)
                 {
+                    if (i < 1 || i > vpj.nscenes)
+                    {
+                        Console.Error.WriteLine("Scenario " + i + ": could not be run, the project has " + vpj.nscenes + " scenario(s)");
+                        continue;
+                    }
                     try
                     {
                         if (st) { vpj.scenes[i - 1].ST = true; vpj.scenes[i - 1].STAllOutput = all; }

@@ -140,6 +140,7 @@ namespace vortex10lib
                     V10Chart.AddLine(rtChart, xvals, nvals, rtScene.nPops, null);
                 }
                 rtChart.Update();
+                Application.DoEvents();
             }
             catch
             {
@@ -172,6 +173,7 @@ namespace vortex10lib
                     nvals.Add(rtScene.metapop.N0);
                     V10Chart.AddLine(rtChart, xvals, nvals, rtScene.nPops, null);
                 }
+                Application.DoEvents();
             }
             catch
             {

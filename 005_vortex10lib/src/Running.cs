@@ -23,13 +23,15 @@ namespace vortex10lib
             ClientSize = new Size(420, 80);
             StartPosition = FormStartPosition.CenterScreen;
             Show();
-            Update();
+            Application.DoEvents();
         }
 
         public void iterationUpdate(int i)
         {
             lblRun.Text = "Iteration " + i.ToString();
-            Update();
+            // The run holds the UI thread: pending messages are processed so that the window
+            // maps and paints under Mono too, where Update() paints nothing outside the loop.
+            Application.DoEvents();
         }
 
         /// <summary>

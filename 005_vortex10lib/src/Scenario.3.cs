@@ -826,23 +826,23 @@ namespace vortex10lib
 						}
 						XPath.XPathNodeIterator itDD = itPop.Current.Select("DensityDependence");
 						if (itDD.MoveNext()) {
-							it2 = itDD.Current.Select("xDDRepro/DDRepro");
+							it2 = itDD.Current.Select("DDRepro");
 							if (it2.MoveNext()) {
 								p.DDRepro = Convert.ToBoolean(it2.Current.Value);
 							}
-							it2 = itDD.Current.Select("xDDRepro/DDP0");
+							it2 = itDD.Current.Select("DDP0");
 							if (it2.MoveNext()) {
 								p.DDP0 = it2.Current.Value;
 							}
-							it2 = itDD.Current.Select("xDDRepro/DDPk");
+							it2 = itDD.Current.Select("DDPK");
 							if (it2.MoveNext()) {
 								p.DDPK = it2.Current.Value;
 							}
-							it2 = itDD.Current.Select("xDDRepro/DDAllee");
+							it2 = itDD.Current.Select("DDAllee");
 							if (it2.MoveNext()) {
 								p.DDAllee = it2.Current.Value;
 							}
-							it2 = itDD.Current.Select("xDDRepro/DDSlope");
+							it2 = itDD.Current.Select("DDSlope");
 							if (it2.MoveNext()) {
 								p.DDSlope = it2.Current.Value;
 							}
@@ -1176,12 +1176,11 @@ namespace vortex10lib
 							if (it2.MoveNext()) {
 								string s = it2.Current.Value.Trim();
 								// A criterion of blank, "Empty" or "1" means always true and is
-								// stored as null; any other text must parse as a boolean or the
-								// load fails.
+								// stored as null; any other text is read as a formula.
 								if (s == "Empty" || s == "" || s == "1") {
 									p.GMcriteria = null;
 								} else {
-									p.GMcriteria = Convert.ToBoolean(s);
+									p.GMcriteria = translateObject(s);
 								}
 							}
 							it2 = itGen.Current.Select("BreedMaintainK");

@@ -510,23 +510,32 @@ namespace vortex10lib
 
             excludeLastPop = vpj.excludeLastPop;
             ISHarvest = vpj.ISHarvest;
-            if(vpj.breedPriority !=0)
-                breedPriority = vpj.breedPriority;
-            if(MKsubset<0)
-                MKsubset = vpj.MKsubset;
-            if(HoldingPen<1)
-                HoldingPen = vpj.HoldingPen;
-
-            if (vpj.translocateRandomSequence)
-                translocateRandomSequence = vpj.translocateRandomSequence;
-            if (vpj.dynamicISupdate)
-                dynamicISupdate = vpj.dynamicISupdate;
+            copyNewSpecialOptionsToScenario();
             if (vpj.undocOptions != null)
             {
                 // Project options are appended, not replaced, so repeated calls add duplicates.
                 foreach (string s in vpj.undocOptions)
                     undocOptions.Add(s);
             }
+            return true;
+        }
+
+        /// <summary>
+        /// The options that the main window sets on the project fill in the scenario, as described
+        /// for copyOldSpecialOptionsToScenario.
+        /// </summary>
+        public bool copyNewSpecialOptionsToScenario()
+        {
+            if(vpj.breedPriority !=0)
+                breedPriority = vpj.breedPriority;
+            if(MKsubset<0)
+                MKsubset = vpj.MKsubset;
+            if(HoldingPen<1)
+                HoldingPen = vpj.HoldingPen;
+            if (vpj.translocateRandomSequence)
+                translocateRandomSequence = vpj.translocateRandomSequence;
+            if (vpj.dynamicISupdate)
+                dynamicISupdate = vpj.dynamicISupdate;
             return true;
         }
 
