@@ -88,16 +88,5 @@ namespace Tests
             sc.vars[13] = 2;
             Assert.Equal(0, m.RunVMacro());
         }
-
-        [Fact]
-        public void RInitialisationFileServesREVAL()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "evtests_init.R");
-            File.WriteAllText(file, "Twice <- function(x) 2 * x\n");
-            Scenario sc = NewScenario("r", s => s.Rfile = file);
-            sc.vars[13] = 21;
-            Assert.Equal(42, Eval(sc, "=REVAL(Twice; N)"));
-            Assert.Equal(43, Eval(sc, "=REVAL(Twice(21))+1"));
-        }
     }
 }

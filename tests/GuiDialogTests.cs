@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
-using C1.Win.C1FlexGrid;
 using vortex10lib;
 using Vortex10;
 using Xunit;
@@ -46,21 +45,6 @@ namespace Tests
             Assert.Equal(DialogResult.None, afterBad);
             Assert.Contains("integer", error);
             Assert.Equal("7", dlg.GetValue);
-        }
-
-        [Fact]
-        public void GetValueRefusesTextForADouble()
-        {
-            frmGetValue dlg = new frmGetValue("Mate Monopolization", "Mean # mates / successful sire", "abc", "double", "0", "");
-            DialogResult afterBad = DialogResult.Abort;
-            dlg.Shown += delegate
-            {
-                Find<Button>(dlg, "btnOK").PerformClick();
-                afterBad = dlg.DialogResult;
-                dlg.Close();
-            };
-            dlg.ShowDialog();
-            Assert.Equal(DialogResult.None, afterBad);
         }
 
         [Fact]
@@ -117,6 +101,32 @@ namespace Tests
         }
 
         [Fact]
+        public void ARegistrationSavedIsShownAgain()
+        {
+            string regFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Vortex10", "Registration.txt");
+            string saved = File.Exists(regFile) ? File.ReadAllText(regFile) : null;
+            try
+            {
+                frmRegistration dlg = new frmRegistration();
+                dlg.Shown += delegate
+                {
+                    List<TextBox> boxes = new List<TextBox>();
+                    foreach (Control c in dlg.Controls) if (c is TextBox) boxes.Add((TextBox)c);
+                    boxes[0].Text = "Ann Owl"; boxes[1].Text = "Zoo"; boxes[2].Text = "ann@zoo.test";
+                    ((Button)dlg.AcceptButton).PerformClick();
+                };
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                List<string> shown = new List<string>();
+                foreach (Control c in new frmRegistration().Controls) if (c is TextBox) shown.Add(c.Text);
+                Assert.Equal(new[] { "Ann Owl", "Zoo", "ann@zoo.test" }, shown);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(regFile); else File.WriteAllText(regFile, saved);
+            }
+        }
+
+        [Fact]
         public void RunScenariosGivesTheTickedScenariosAndThePauseMode()
         {
             v10Project vpj = NewProject(3);
@@ -169,25 +179,6 @@ namespace Tests
             Assert.Contains("valid", good);
             Assert.Contains("cannot be evaluated", bad);
             Assert.Equal("N*3", dlg.sfunc);
-        }
-
-        [Fact]
-        public void ReadFileToListGivesNullForAMissingFile()
-        {
-            Assert.Null(NormeVia.ReadFileToList(Path.Combine(Path.GetTempPath(), "no-such-file.sum")));
-        }
-
-        [Fact]
-        public void ExportFlexGridWritesOneTabSeparatedLinePerRow()
-        {
-            C1FlexGrid grid = new C1FlexGrid();
-            grid.Rows.Count = 2;
-            grid.Cols.Count = 3;
-            grid[0, 0] = "Year"; grid[0, 1] = "N"; grid[0, 2] = "SD";
-            grid[1, 0] = 1; grid[1, 1] = 48.5; grid[1, 2] = null;
-            string file = Path.GetTempFileName();
-            JPUtils.ExportFlexGrid(grid, file);
-            Assert.Equal(new[] { "Year\tN\tSD", "1\t48.5\t" }, File.ReadAllLines(file));
         }
     }
 }

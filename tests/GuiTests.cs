@@ -220,6 +220,57 @@ namespace Tests
             }
         }
 
+        /// <summary>Opens the deterministic results from the menu and returns their text.</summary>
+        static string DetText(frmMain f)
+        {
+            string text = null;
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                frmDetDisplay d = Application.OpenForms.OfType<frmDetDisplay>().FirstOrDefault();
+                if (d == null) return;
+                text = Descendants(d).OfType<TextBox>().Single().Text;
+                d.Close();
+            };
+            t.Start();
+            try { Call(f, "displayDeterminToolStripMenuItem_Click"); } finally { t.Stop(); }
+            return text;
+        }
+
+        [Fact]
+        public void TheDeterministicResultsFollowTheScenariosMortality()
+        {
+            using (frmMain f = Open(TwoScenarioProject("Det"), false))
+            {
+                string before = DetText(f);
+                Assert.Contains("lambda = ", before);
+                foreach (Population p in f.VPJ.scenes[0].pops)
+                    for (int i = 0; i < p.dffun.Count; i++) p.dffun[i] = 60.0;
+                string after = DetText(f);
+                Assert.Contains("lambda = ", after);
+                Assert.NotEqual(before, after);
+                Answer(() => f.Dispose(), "No");
+            }
+        }
+
+        [Fact]
+        public void HelpOpensAtTheShownTabsTopicAndAnUnknownTopicAtTheContents()
+        {
+            using (frmMain f = Open(ProjectFile("Help"), true))
+            {
+                TabControl tabs = Get<TabControl>(f, "tabMain");
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Name == "tbpReport");
+                f.LaunchHelp();
+                Vortex10Help.VortexHelp.LaunchHelp("NoSuchTopic");
+                string[] shown = Application.OpenForms.OfType<Vortex10Help.VortexHelp>().Select(h => Descendants(h).OfType<TextBox>().Single().Text).ToArray();
+                Assert.StartsWith("PROJECT REPORT\r\n", shown[0]);
+                Assert.StartsWith("CONTENTS\r\n", shown[1]);
+                Assert.DoesNotContain("\r\r", shown[1]);
+                foreach (Form h in Application.OpenForms.OfType<Vortex10Help.VortexHelp>().ToList()) h.Close();
+                Answer(() => f.Dispose(), "No");
+            }
+        }
+
         [Fact]
         public void QuittingAsksToSaveCancelKeepsTheWindowAndYesSavesIt()
         {

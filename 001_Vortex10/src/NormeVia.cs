@@ -94,12 +94,7 @@ namespace Vortex10
         public static void ExportFlexGrid(C1FlexGrid grid)
         {
             string file = AskSaveFile("Tab-separated text (*.txt)|*.txt|All files (*.*)|*.*");
-            if (file != null) ExportFlexGrid(grid, file);
-        }
-
-        public static void ExportFlexGrid(C1FlexGrid grid, string file)
-        {
-            File.WriteAllText(file, GridText(grid));
+            if (file != null) File.WriteAllText(file, GridText(grid));
         }
 
         static string GridText(C1FlexGrid grid)

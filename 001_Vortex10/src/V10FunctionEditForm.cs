@@ -1,5 +1,3 @@
-// frmMain.5.cs names the editor without its namespace; this import reaches it from every file.
-global using V10FunctionEditor;
 using System;
 using System.Windows.Forms;
 using vortex10lib;

@@ -12,6 +12,7 @@ using C1.Win.C1FlexGrid;
 
 using Vortex10Help;
 using vortex10lib;
+using V10FunctionEditor;
 
 namespace Vortex10
 {

@@ -15,9 +15,9 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1Chart
 {
-    public enum Chart2DTypeEnum { XYPlot, Bar, HiLoOpenClose }
-    public enum SymbolShapeEnum { None, Box, Dot, Diamond }
-    public enum LinePatternEnum { Solid, Dash, Dot, None }
+    public enum Chart2DTypeEnum { XYPlot, HiLoOpenClose }
+    public enum SymbolShapeEnum { None, Box, Diamond }
+    public enum LinePatternEnum { Solid, None }
     public enum AnnotationMethodEnum { Values, ValueLabels }
     public enum TickMarksEnum { None, Inside, Outside }
     public enum SeriesDisplayEnum { Show, ExcludeHoles }
@@ -188,7 +188,6 @@ namespace C1.Win.C1Chart
     public class ChartTitle
     {
         public string Text { get; set; }
-        public bool Visible { get; set; } = true;
     }
 
     public class C1Chart : ScrollableControl, ISupportInitialize
@@ -300,7 +299,7 @@ namespace C1.Win.C1Chart
             float th = g.MeasureString("0", font).Height;
             float top = bounds.Top + 8, left = bounds.Left + 8, right = bounds.Right - 8, bottom = bounds.Bottom - 8;
 
-            if (Header.Visible && !string.IsNullOrEmpty(Header.Text))
+            if (!string.IsNullOrEmpty(Header.Text))
             {
                 using (Font bold = new Font(font.FontFamily, font.Size * 1.3f, FontStyle.Bold))
                 {
@@ -442,10 +441,7 @@ namespace C1.Win.C1Chart
 
         static Pen MakePen(ChartDataSeries s, Color color)
         {
-            Pen p = new Pen(color, Math.Max(1, s.LineStyle.Thickness));
-            if (s.LineStyle.Pattern == LinePatternEnum.Dash) p.DashStyle = DashStyle.Dash;
-            else if (s.LineStyle.Pattern == LinePatternEnum.Dot) p.DashStyle = DashStyle.Dot;
-            return p;
+            return new Pen(color, Math.Max(1, s.LineStyle.Thickness));
         }
 
         static void DrawSymbol(Graphics g, ChartDataSeries s, Color lineColor, PointF pt)
@@ -455,7 +451,6 @@ namespace C1.Win.C1Chart
                 switch (s.SymbolStyle.Shape)
                 {
                     case SymbolShapeEnum.Box: g.FillRectangle(b, pt.X - r, pt.Y - r, 2 * r, 2 * r); break;
-                    case SymbolShapeEnum.Dot: g.FillEllipse(b, pt.X - r, pt.Y - r, 2 * r, 2 * r); break;
                     case SymbolShapeEnum.Diamond:
                         g.FillPolygon(b, new[] { new PointF(pt.X, pt.Y - r), new PointF(pt.X + r, pt.Y), new PointF(pt.X, pt.Y + r), new PointF(pt.X - r, pt.Y) });
                         break;
@@ -486,18 +481,6 @@ namespace C1.Win.C1Chart
                             if (!double.IsNaN(open)) g.DrawLine(pen, x - tick, my(open), x, my(open));
                             if (!double.IsNaN(close)) g.DrawLine(pen, x, my(close), x + tick, my(close));
                         }
-                        continue;
-                    }
-                    if (grp.ChartType == Chart2DTypeEnum.Bar)
-                    {
-                        float slot = plot.Width / Math.Max(1, n) * 0.8f, w = slot / count, baseY = my(Math.Max(ylo, Math.Min(yhi, 0)));
-                        using (SolidBrush b = new SolidBrush(color))
-                            for (int i = 0; i < n; i++)
-                            {
-                                if (double.IsNaN(s.X.At(i)) || double.IsNaN(s.Y.At(i))) continue;
-                                float x = mx(s.X.At(i)) - slot / 2 + k * w, y = my(s.Y.At(i));
-                                g.FillRectangle(b, x, Math.Min(y, baseY), w, Math.Abs(baseY - y));
-                            }
                         continue;
                     }
                     List<PointF> pts = new List<PointF>();

@@ -250,7 +250,7 @@ namespace C1.Win.C1FlexGrid
             Invalidate();
         }
 
-        public void StartEditing(int row, int col)
+        void StartEditing(int row, int col)
         {
             if (editing && row == Row && col == Col || !FinishEditing() || !CanEdit(row, col)) return;
             Row = row;
@@ -275,7 +275,7 @@ namespace C1.Win.C1FlexGrid
 
         /// <summary>Ends the edit: ValidateEdit may cancel it (the editor stays, the cell keeps its value),
         /// else the editor's text is stored and AfterEdit raised. Returns false when cancelled.</summary>
-        public bool FinishEditing()
+        bool FinishEditing()
         {
             if (!editing) return true;
             ValidateEditEventArgs e = new ValidateEditEventArgs(Row, Col);
