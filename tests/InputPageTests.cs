@@ -86,6 +86,8 @@ namespace Tests
             bool ok = true;
             Assert.Equal("Error!: Please enter an Integer greater than or equal to 1.", Dialogs(() => ok = InputPage.ValidateTextBox(runs)));
             Assert.False(ok);
+            // "int" alone (Carrying Capacity's IS variable box, negative for dynamic) takes any integer.
+            Assert.True(InputPage.ValidateValueString("-3", "int"));
         }
 
         [Fact]

@@ -76,7 +76,7 @@ namespace Vortex10
         }
 
         /// <summary>
-        /// vString is "type,min,max" with min and max optional for double and max optional for int,
+        /// vString is "type,min,max" with min and max optional,
         /// e.g. "int,0,100" accepts 0 to 100 and "double,0" accepts any value of 0 or more. An
         /// empty spec accepts anything.
         /// </summary>
@@ -98,13 +98,12 @@ namespace Vortex10
             }
             if (sa[0] == "int" || sa[0]=="Int")
             {
-                // An int spec needs a minimum: "int" alone throws on sa[1]. The bounds are
-                // inclusive.
-                if (!JPUtils.IsInt(val) || (Convert.ToInt32(val) < Convert.ToInt32(sa[1])) || ((sa.Length > 2) && (Convert.ToInt32(val) > Convert.ToInt32(sa[2]))))
+                // "int" alone accepts any integer. The bounds are inclusive.
+                if (!JPUtils.IsInt(val) || ((sa.Length > 1) && (Convert.ToInt32(val) < Convert.ToInt32(sa[1]))) || ((sa.Length > 2) && (Convert.ToInt32(val) > Convert.ToInt32(sa[2]))))
                 {
                     if (sa.Length>2)
                     MessageBox.Show("Please enter an Integer between " + sa[1] + " and " + sa[2] + ".", "Error!");
-                    else MessageBox.Show("Please enter an Integer greater than or equal to " + sa[1] + ".", "Error!");
+                    else MessageBox.Show("Please enter an Integer" + (sa.Length > 1 ? " greater than or equal to " + sa[1] : "") + ".", "Error!");
                     return false;
                 }
                 return true;
