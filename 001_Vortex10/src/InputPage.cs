@@ -115,7 +115,7 @@ namespace Vortex10
                 {
                     if (sa.Length > 2)
                         MessageBox.Show("Please enter an decimal value between " + sa[1] + " and " + sa[2] + ".", "Error!");
-                    else MessageBox.Show("Please enter an decimal value greater than or equal to " + sa[1] + ".", "Error!");
+                    else MessageBox.Show("Please enter an decimal value" + ((sa.Length > 1) ? " greater than or equal to " + sa[1] : "") + ".", "Error!");
                     return false;
                 }
                 return true;
@@ -653,7 +653,7 @@ namespace Vortex10
                 }
                 catch
                 {
-                    if (valString != x.ToString())
+                    if (valString != (x == null ? "" : x.ToString()))
                     {
                         fi.SetValue(ca, valString);
                         return true;
@@ -822,7 +822,7 @@ namespace Vortex10
                                         {
                                             // Stops when the grid has fewer population columns
                                             // than Scene.nPops.
-                                            if (fg.Cols.Count < Pc + 2)
+                                            if (fg.Cols.Count < Pc + 3)
                                                 break;
                                             // Cells without a check box carry text; check-box
                                             // cells write a bool field directly.
