@@ -61,7 +61,8 @@ namespace Vortex10
         }
         public bool UpdateVPJ()
         {
-            if (Scene.ncats != Convert.ToInt32(txt_ncats.Text))
+            int typed;
+            if (!int.TryParse(txt_ncats.Text.Trim(), out typed) || Scene.ncats != typed)
             {
                 newncats();
             }
@@ -104,7 +105,11 @@ namespace Vortex10
             int newncats = 0;
             if (txt_ncats.Text.Trim() != "")
             {
-                newncats = Convert.ToInt32(txt_ncats.Text.Trim());
+                if (!int.TryParse(txt_ncats.Text.Trim(), out newncats) || newncats < 0)
+                {
+                    newncats = oldncats;
+                    txt_ncats.Text = oldncats.ToString();
+                }
             }
             else
             {
@@ -138,6 +143,8 @@ namespace Vortex10
                     {
                         pop.cats.RemoveRange(newncats, oldncats - newncats);
                     }
+                    if (CurrentIndex >= 0 && CurrentIndex < newncats)
+                        UpdateVPJ();
                 }
                 else if (newncats > oldncats)
                 {
@@ -161,6 +168,9 @@ namespace Vortex10
                     if (oldncats > 0) // If oldncats is zero, then we don't want to call UpdateVPJ!
                         UpdateVPJ();
                 }
+                // An unchanged count keeps the catastrophe shown and its unsaved edits.
+                if (newncats == oldncats)
+                    return newncats;
                 // CurrentIndex goes back to -1 before the list is rebuilt. Selecting index 0 below
                 // then only loads values and saves nothing to an index that may have just been
                 // removed.
@@ -221,7 +231,8 @@ namespace Vortex10
         {
             // This only toggles and shades the inputs. The lists themselves are resized on
             // Validated.
-            if ((txt_ncats.Text.Trim() != "") && (Convert.ToInt32(txt_ncats.Text) != 0))
+            int n;
+            if (int.TryParse(txt_ncats.Text.Trim(), out n) && (n != 0))
             {
                 cboCats.Enabled = true;
                 fg_Freq.Enabled = true;
