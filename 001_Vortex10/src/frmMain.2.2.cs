@@ -112,6 +112,8 @@ namespace Vortex10 {
             // points at entry 0.
             int arraycnt = -1;
             for (int i = 0; i < chklistTGScenes.Items.Count; i++) {
+                while (vDataGSVars.Count < i) vDataGSVars.Add(0);
+                while (vDataPSVars.Count < i) vDataPSVars.Add(0);
                 Scenario s = VPJ.getScene(chklistTGScenes.Items[i].ToString());
                 if (s != null) {
                     List<String> rawData = JPUtils.ReadFileToList(VPJ.outpath + "\\" + VPJ.name + "_" + chklistTGScenes.Items[i].ToString() + ".dat");
@@ -715,14 +717,20 @@ namespace Vortex10 {
 
         private void cboTO_InpPop_SelectedIndexChanged(object sender, EventArgs e) {
             // This jumps to the selected population's section. If the text is not found, IndexOf
-            // returns -1, which the setter would reject.
-            txtTO_Inp.SelectionStart = txtTO_Inp.Text.IndexOf("Population specific rates for " + cboTO_InpPop.SelectedItem.ToString());
-            txtTO_Inp.ScrollToCaret();
+            // returns -1, which the setter would reject, so the caret is left where it is.
+            int pos = txtTO_Inp.Text.IndexOf("Population specific rates for " + cboTO_InpPop.SelectedItem.ToString());
+            if (pos >= 0) {
+                txtTO_Inp.SelectionStart = pos;
+                txtTO_Inp.ScrollToCaret();
+            }
         }
 
         private void btnTO_SendToReport_Click(object sender, EventArgs e) {
             // Text goes through the clipboard so Paste inserts it at the end of the report. This
             // replaces whatever the user had on the clipboard.
+            if (String.IsNullOrEmpty(txtTO_Inp.Text)) {
+                return;
+            }
             Clipboard.SetText(txtTO_Inp.Text);
             rtfReport.SelectionStart = rtfReport.TextLength;
             if (rtfReport.TextLength > 0) {
