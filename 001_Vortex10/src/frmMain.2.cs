@@ -548,7 +548,7 @@ namespace Vortex10
                                         c = c + 1;
                                         if (RunOns[i].nCensus < maxCensus)
                                         {
-                                            row = row + (maxCensus - RunOns[i].nCensus);
+                                            row = row + (maxCensus / RunOns[i].nCensus) - 1;
                                         }
                                     }
                                     m = m + 1;
@@ -674,7 +674,7 @@ namespace Vortex10
                                     c = c + 1;
                                     if (RunOns[i].nCensus < maxCensus)
                                     {
-                                        row = row + (maxCensus - RunOns[i].nCensus);
+                                        row = row + (maxCensus / RunOns[i].nCensus) - 1;
                                     }
                                 }
                                 m = m + 1;
@@ -701,7 +701,7 @@ namespace Vortex10
                 if (colList[j] != null)
                 {
                     bool keepCol = false;
-                    for (k = 0; k < plotData.GetLength(0); k++)
+                    for (k = 0; plotData != null && k < plotData.GetLength(0); k++)
                     {
                         if (plotData[k, j] != null)
                         {
