@@ -148,6 +148,10 @@ namespace Vortex10
         {
             // The text is moved through the clipboard so that Paste inserts it into the report.
             // This replaces whatever the clipboard held before.
+            if (string.IsNullOrEmpty(txtTO_Out.Text))
+            {
+                return;
+            }
             Clipboard.SetText(txtTO_Out.Text);
             rtfReport.SelectionStart = rtfReport.TextLength;
             // The separator is added only when the report already has text, so a first insert
