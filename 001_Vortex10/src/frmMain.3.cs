@@ -777,7 +777,8 @@ namespace Vortex10
                 // Selecting each item after checking it is what runs
                 // chklistTGScenes_SelectedValueChanged, which fills the population list. Checking
                 // alone does not.
-                chklistTGScenes.SelectedIndex = i;
+                if (chklistTGScenes.SelectedIndex == i) { chklistTGScenes_SelectedValueChanged(chklistTGScenes, EventArgs.Empty); }
+                else { chklistTGScenes.SelectedIndex = i; }
             }
         }
 
