@@ -428,7 +428,7 @@ namespace Vortex10
                                         // one skips grid columns to stay aligned in time; for
                                         // example with maxCensus 2 and nCensus 1, k goes 0, 2, 4
                                         // while n goes 0, 1, 2.
-                                        if (selScenes[i].nCensus < maxCensus)  k+=(maxCensus - selScenes[i].nCensus);
+                                        if (selScenes[i].nCensus > 0  &&  selScenes[i].nCensus < maxCensus)  k+=(maxCensus / selScenes[i].nCensus) - 1;
                                         }
                                     // xvar advances only for checked populations, keeping rows in
                                     // step with rowLbl.
@@ -478,7 +478,7 @@ namespace Vortex10
                                     n++;
                                     // The metapopulation uses the same column skipping as the
                                     // single populations so all rows share one time axis.
-                                    if (selScenes[i].nCensus < maxCensus) k+=(maxCensus - selScenes[i].nCensus);
+                                    if (selScenes[i].nCensus > 0  &&  selScenes[i].nCensus < maxCensus) k+=(maxCensus / selScenes[i].nCensus) - 1;
                                     }
                                 xvar++;
                                 }
@@ -501,7 +501,7 @@ namespace Vortex10
                 if (gridX[j] != null)
                     {
                     bool keep = false;
-                    for (i = 0; i < gridY.GetLength(0); i++)
+                    for (i = 0; gridY != null  &&  i < gridY.GetLength(0); i++)
                         {
                         if (gridY[i, j] != null)
                             {
@@ -734,6 +734,7 @@ namespace Vortex10
             // Integer division; for example range 0..200 with interval 5 gives 40 steps and a
             // major of 4 steps.
             major = ((endval-startval) / interval) / 10;
+            if (major < 1) major = 1;
             // A major of 0 or 1 step is not subdivided, so minor stays 0.
             if (major > 1)
                 {
