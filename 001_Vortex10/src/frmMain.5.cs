@@ -780,7 +780,10 @@ namespace Vortex10
             for (int i = 0; i < chklistTGScenes.Items.Count; i++)
             {
                 chklistTGScenes.SetItemChecked(i, true);
-                chklistTGScenes.SelectedIndex = i;
+                if (chklistTGScenes.SelectedIndex == i)
+                    chklistTGScenes_SelectedValueChanged(chklistTGScenes, EventArgs.Empty);
+                else
+                    chklistTGScenes.SelectedIndex = i;
             }
         }
 
@@ -789,7 +792,10 @@ namespace Vortex10
             for (int i = 0; i < chklistTGScenes.Items.Count; i++)
             {
                 chklistTGScenes.SetItemChecked(i, false);
-                chklistTGScenes.SelectedIndex = i;
+                if (chklistTGScenes.SelectedIndex == i)
+                    chklistTGScenes_SelectedValueChanged(chklistTGScenes, EventArgs.Empty);
+                else
+                    chklistTGScenes.SelectedIndex = i;
             }
         }
 

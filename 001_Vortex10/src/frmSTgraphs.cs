@@ -1997,7 +1997,10 @@ namespace Vortex10
             for (int i = 0; i < chklistTGScenes.Items.Count; i++)
             {
                 chklistTGScenes.SetItemChecked(i, true);
-                chklistTGScenes.SelectedIndex = i;
+                if (chklistTGScenes.SelectedIndex == i)
+                    chklistTGScenes_SelectedValueChanged(chklistTGScenes, EventArgs.Empty);
+                else
+                    chklistTGScenes.SelectedIndex = i;
             }
         }
 
@@ -2006,7 +2009,10 @@ namespace Vortex10
             for (int i = 0; i < chklistTGScenes.Items.Count; i++)
             {
                 chklistTGScenes.SetItemChecked(i, false);
-                chklistTGScenes.SelectedIndex = i;
+                if (chklistTGScenes.SelectedIndex == i)
+                    chklistTGScenes_SelectedValueChanged(chklistTGScenes, EventArgs.Empty);
+                else
+                    chklistTGScenes.SelectedIndex = i;
             }
         }
 
