@@ -25,11 +25,10 @@ namespace Vortex10
                 frmStart f = new frmStart(days);
                 days = 0;
                 if (f.ShowDialog() != DialogResult.OK) return;
-                frmMain main;
-                // A project that does not load has had its message shown by LoadProject, after
-                // which the constructor fails: the start dialog is shown again.
-                try { main = new frmMain(f.ProjectFile, f.NewProject); }
-                catch (NullReferenceException) { continue; }
+                // A project that does not load has had its message shown by LoadProject and
+                // leaves VPJ unset: the start dialog is shown again.
+                frmMain main = new frmMain(f.ProjectFile, f.NewProject);
+                if (main.VPJ == null) continue;
                 Application.Run(main);
                 return;
             }

@@ -298,7 +298,7 @@ namespace Vortex10
 
             // This value comes from the project itself, so the streamlined layout follows each
             // loaded file rather than a program setting.
-            VLite = VPJ.VLite;  //assigned at v10Project type construction.   For now, no ST or MB and seems to work on files that include them
+            VLite = VPJ != null && VPJ.VLite;  //assigned at v10Project type construction.   For now, no ST or MB and seems to work on files that include them
             // The streamlined mode only hides or removes controls. Their values are still filled
             // from the project in LoadProject, so hidden settings keep what the file holds.
             if (VLite)
