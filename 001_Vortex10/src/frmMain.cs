@@ -125,11 +125,14 @@ namespace Vortex10
             int k = -1;
             for (int i = 0; i < this.chklistTGScenes.Items.Count; i++)
             {
+                while (vDataGSVars.Count < i) vDataGSVars.Add(0);
+                while (vDataPSVars.Count < i) vDataPSVars.Add(0);
                 Scenario tempS = VPJ.getScene(this.chklistTGScenes.Items[i].ToString());
                 if (tempS == null) { continue; }
 
                 List<string> timeSeries = NormeVia.ReadFileToList(VPJ.outpath + "\\" + VPJ.name + "_" + this.chklistTGScenes.Items[i].ToString() + ".dat");
-                // A scenario without a .dat file adds no series and no GS/PS count entries.
+                // A scenario without a .dat file adds no series; the zeros added at the top of the
+                // loop keep each scenario's GS/PS counts at its list index.
                 if (timeSeries == null) { continue; }
                 int ndata = 0;
                 string[] tok;
@@ -230,8 +233,8 @@ namespace Vortex10
                                 ss++;
                             }
                         }
-                        // This skips the population's rows plus two extra lines before the next
-                        // block. With 101 rows the cursor moves 103 lines.
+                        // This skips the population's rows and the next block's heading line. With
+                        // 101 rows the cursor moves 102 lines.
                         ndata += tempS.nYears * tempS.nCensus + 2;
                     }
 
@@ -987,8 +990,8 @@ namespace Vortex10
         /// <param name="e"></param>
         private void cboTO_InpPop_SelectedIndexChanged(object sender, EventArgs e)
         {
-            txtTO_Inp.SelectionStart = txtTO_Inp.Text.IndexOf("Population specific rates for " + cboTO_InpPop.SelectedItem.ToString());
-            txtTO_Inp.ScrollToCaret();
+            int pos = txtTO_Inp.Text.IndexOf("Population specific rates for " + cboTO_InpPop.SelectedItem.ToString());
+            if (pos >= 0) { txtTO_Inp.SelectionStart = pos; txtTO_Inp.ScrollToCaret(); }
         }
 
         /// <summary>
@@ -1000,6 +1003,10 @@ namespace Vortex10
         {
             // The text is moved through the clipboard, replacing its contents, and then pasted at
             // the end of the report.
+            if (string.IsNullOrEmpty(txtTO_Inp.Text))
+            {
+                return;
+            }
             Clipboard.SetText(txtTO_Inp.Text);
 
             rtfReport.SelectionStart = rtfReport.TextLength;
@@ -1032,6 +1039,10 @@ namespace Vortex10
         /// <param name="e"></param>
         private void btnTO_DetSendToReportTxt_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(txtTO_Det.Text))
+            {
+                return;
+            }
             Clipboard.SetText(txtTO_Det.Text);
 
             rtfReport.SelectionStart = rtfReport.TextLength;
