@@ -492,7 +492,7 @@ namespace Vortex10
             }
             else if (varName == "det-r")
             {
-                return (object)vData[dataRow][year, 5];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 5] : null;
             }
             else if (varName == "stoch-r")
             {
@@ -570,7 +570,7 @@ namespace Vortex10
             }
             else if (varName == "medianTE")
             {
-                return (object)vData[dataRow][year, 30];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 30] : null;
             }
             else if (varName.StartsWith("GS"))
             {

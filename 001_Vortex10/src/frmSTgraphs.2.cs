@@ -396,7 +396,7 @@ namespace Vortex10
                 else return vData[dataRow][year, 4];
             }
             if (varName == "det-r") 
-                return vData[dataRow][year, 5];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 5] : null;
             // Any statistic that is neither Mean nor "Standard Error" returns the third (SD)
             // column.
             if (varName == "stoch-r")
@@ -450,7 +450,7 @@ namespace Vortex10
             }
             if (varName == "medianTE")
             {
-                return vData[dataRow][year, 30];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 30] : null;
             }
             if (varName.StartsWith("GS"))
             {
@@ -855,10 +855,10 @@ namespace Vortex10
                 }
                     // The y-axis gets 5% padding. Example: values from 0.2 to 0.8 give an axis of
                     // 0.19 to 0.84.
-                    chartTG.ChartArea.AxisY.Max = y1*1.05;
-                    chartTG.ChartArea.AxisY2.Max = y1*1.05;
-                    chartTG.ChartArea.AxisY.Min = x1*0.95;
-                    chartTG.ChartArea.AxisY2.Min = x1*0.95;
+                    chartTG.ChartArea.AxisY.Max = y1 + Math.Abs(y1) * 0.05;
+                    chartTG.ChartArea.AxisY2.Max = y1 + Math.Abs(y1) * 0.05;
+                    chartTG.ChartArea.AxisY.Min = x1 - Math.Abs(x1) * 0.05;
+                    chartTG.ChartArea.AxisY2.Min = x1 - Math.Abs(x1) * 0.05;
                     chartTG.ChartArea.AxisY.AutoMajor = true;
                     chartTG.ChartArea.AxisY.AutoMinor = true;
                     chartTG.ChartArea.AxisY2.AutoMajor = true;
@@ -1049,10 +1049,10 @@ namespace Vortex10
                     zx = Convert.ToDouble(reshi[i]);
                     if (zx > y12) y12 = zx;
                 }
-                chartTG.ChartArea.AxisY.Max = y12 * 1.05;
-                chartTG.ChartArea.AxisY2.Max = y12 * 1.05;
-                chartTG.ChartArea.AxisY.Min = y11 * 0.95;
-                chartTG.ChartArea.AxisY2.Min = y11 * 0.95;
+                chartTG.ChartArea.AxisY.Max = y12 + Math.Abs(y12) * 0.05;
+                chartTG.ChartArea.AxisY2.Max = y12 + Math.Abs(y12) * 0.05;
+                chartTG.ChartArea.AxisY.Min = y11 - Math.Abs(y11) * 0.05;
+                chartTG.ChartArea.AxisY2.Min = y11 - Math.Abs(y11) * 0.05;
                 chartTG.ChartArea.AxisY.AutoMajor = true;
                 chartTG.ChartArea.AxisY.AutoMinor = true;
                 chartTG.ChartArea.AxisY2.AutoMajor = true;
@@ -1356,7 +1356,7 @@ namespace Vortex10
                 }
 
                 double rmin = 0, rmax = 0;
-                if (EBlower != null)
+                if (EBlower != null && EBlower.GetLength(0) > 0)
                 {
                     chartTG.ChartGroups.Group1.ChartType = Chart2DTypeEnum.HiLoOpenClose; ;
                     chartTG.ChartGroups.Group1.HiLoData.FullWidth = true;

@@ -358,7 +358,7 @@ namespace Vortex10
             else if (varName == "det-r")
             {
                 //no mean or error
-                return vData[dataRow][year, 5];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 5] : null;
             }
             else if (varName == "stoch-r")
             {
@@ -437,7 +437,7 @@ namespace Vortex10
             else if (varName == "medianTE")
             {
                 //no mean or error
-                return vData[dataRow][year, 30];
+                return stat.StartsWith("Mean") ? (object)vData[dataRow][year, 30] : null;
             }
             else if (varName.StartsWith("GS"))
             {
@@ -877,12 +877,12 @@ namespace Vortex10
 
                     }
                 }
-                // The padding is multiplicative: a maximum of 200 becomes 210 and a minimum of 40
-                // becomes 38.
-                chartTG.ChartArea.AxisY.Max = max * 1.05;
-                chartTG.ChartArea.AxisY2.Max = max * 1.05;
-                chartTG.ChartArea.AxisY.Min = min * 0.95;
-                chartTG.ChartArea.AxisY2.Min = min * 0.95;
+                // The padding is 5% of each limit's size, outwards: a maximum of 200 becomes 210, a
+                // minimum of 40 becomes 38 and one of -0.02 becomes -0.021.
+                chartTG.ChartArea.AxisY.Max = max + Math.Abs(max) * 0.05;
+                chartTG.ChartArea.AxisY2.Max = max + Math.Abs(max) * 0.05;
+                chartTG.ChartArea.AxisY.Min = min - Math.Abs(min) * 0.05;
+                chartTG.ChartArea.AxisY2.Min = min - Math.Abs(min) * 0.05;
                 chartTG.ChartArea.AxisY.AutoMajor = true;
                 chartTG.ChartArea.AxisY.AutoMinor = true;
                 chartTG.ChartArea.AxisY2.AutoMajor = true;
@@ -1073,10 +1073,10 @@ namespace Vortex10
                     if (tempy > maxY)
                         maxY = tempy;
                 }
-                chartTG.ChartArea.AxisY.Max = maxY * 1.05;
-                chartTG.ChartArea.AxisY2.Max = maxY * 1.05;
-                chartTG.ChartArea.AxisY.Min = minY * .95;
-                chartTG.ChartArea.AxisY2.Min = minY * .95;
+                chartTG.ChartArea.AxisY.Max = maxY + Math.Abs(maxY) * 0.05;
+                chartTG.ChartArea.AxisY2.Max = maxY + Math.Abs(maxY) * 0.05;
+                chartTG.ChartArea.AxisY.Min = minY - Math.Abs(minY) * 0.05;
+                chartTG.ChartArea.AxisY2.Min = minY - Math.Abs(minY) * 0.05;
                 chartTG.ChartArea.AxisY.AutoMajor = true;
                 chartTG.ChartArea.AxisY.AutoMinor = true;
                 chartTG.ChartArea.AxisY2.AutoMajor = true;
@@ -1365,7 +1365,7 @@ namespace Vortex10
                 }
                 double minY = 0;
                 double maxY = 0;
-                if (chartMin != null)
+                if (chartMin != null && chartMin.GetLength(0) > 0)
                 {
                     chartTG.ChartGroups.Group1.ChartType = Chart2DTypeEnum.HiLoOpenClose;
                     chartTG.ChartGroups.Group1.HiLoData.FullWidth = true;
