@@ -52,7 +52,7 @@ namespace MultiVortexCmd
 						for (int i=0; i < nQty; i++) Scenarios.Add(i);
 					}
 
-					if (Cores == 0) Cores = Environment.ProcessorCount / 2; // set to half of total cores if not specified
+					if (Cores == 0) Cores = Math.Max(1, Environment.ProcessorCount / 2); // set to half of total cores if not specified
 
                     if (Cores > Scenarios.Count) Cores = Scenarios.Count; // limit to number of scenarios
                     iTmp = 0; // rotating counter for assignment of artificers to scenarios
