@@ -57,7 +57,8 @@ namespace Galvatia
         // Update the VPJ with the new input
         public bool UpdateVPJ()
         {
-            if (Scene.ncats != Convert.ToInt32(txt_ncats.Text))
+            int typed;
+            if (!int.TryParse(txt_ncats.Text.Trim(), out typed) || Scene.ncats != typed)
                 newncats();
             if (Scene.ncats == 0) return true;
             // Rebuilding the combo fires SelectedIndexChanged. This flag makes that handler return
@@ -93,7 +94,13 @@ namespace Galvatia
             int ncat = Scene.ncats;
             int newval = 0;
             if (txt_ncats.Text.Trim() != "")
-                newval = Convert.ToInt32(txt_ncats.Text.Trim());
+            {
+                if (!int.TryParse(txt_ncats.Text.Trim(), out newval))
+                {
+                    newval = ncat;
+                    txt_ncats.Text = ncat.ToString();
+                }
+            }
             else
                 txt_ncats.Text = "0";
             // Scene.ncats is set before the lists are resized. The UpdateVPJ call below then sees
@@ -117,6 +124,7 @@ namespace Galvatia
                 fg_Severety.Enabled = true;
                 txtName.Enabled = true;
             }
+            if (newval == ncat) return newval;
             // According to newval, add or delete labels and structure entries as required
             if (newval < ncat)
             {
@@ -184,7 +192,8 @@ namespace Galvatia
         private void txt_ncats_TextChanged(object sender, EventArgs e)
         {
             // This only shades the columns. Disabling the inputs for zero is left to newncats.
-            if (txt_ncats.Text.Trim() == "" || Convert.ToInt32(txt_ncats.Text) == 0)
+            int typed;
+            if (txt_ncats.Text.Trim() == "" || !int.TryParse(txt_ncats.Text.Trim(), out typed) || typed == 0)
             {  // shade the fillers
                 for (int i = 0; i < Scene.nPops; i++)
                 {
