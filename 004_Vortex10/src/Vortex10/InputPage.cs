@@ -123,7 +123,8 @@ namespace Vortex10
 				{
 					if (split.Length > 2)
 						MessageBox.Show("Please enter an decimal value between " + split[1] + " and " + split[2] + ".", "Error!");
-					else MessageBox.Show("Please enter an decimal value greater than or equal to " + split[1] + ".", "Error!");
+					else if (split.Length > 1) MessageBox.Show("Please enter an decimal value greater than or equal to " + split[1] + ".", "Error!");
+					else MessageBox.Show("Please enter an decimal value.", "Error!");
 					return false;
 				}
 				return true;
@@ -670,7 +671,7 @@ namespace Vortex10
 				}
 				catch
 				{
-					if (valString != val.ToString())
+					if (valString != (val == null ? "" : val.ToString()))
 					{
 						fi2.SetValue(cat, valString);
 						return true;
