@@ -23,6 +23,10 @@ namespace Vortex10
         private void btnTO_DetSendToReportTxt_Click(object sender, EventArgs e)
         {
             // This replaces whatever the user had on the clipboard.
+            if (string.IsNullOrEmpty(txtTO_Det.Text))
+            {
+                return;
+            }
             System.Windows.Forms.Clipboard.SetText(txtTO_Det.Text);
             // Places the caret at the end so the paste appends rather than replacing or inserting.
             // The separator is added only when the report already has content.
@@ -181,6 +185,10 @@ namespace Vortex10
 
         private void btnTO_OutSendToReport_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(txtTO_Out.Text))
+            {
+                return;
+            }
             System.Windows.Forms.Clipboard.SetText(txtTO_Out.Text);
             rtfReport.SelectionStart = rtfReport.TextLength;
             if (rtfReport.TextLength > 0)
