@@ -132,6 +132,8 @@ namespace Vortex10
             vdc = 0;
             for (ci = 0; ci < chklistTGScenes.Items.Count; ci++)
             {
+                while (vDataGSVars.Count < ci) vDataGSVars.Add(0);
+                while (vDataPSVars.Count < ci) vDataPSVars.Add(0);
                 v = VPJ.getScene(chklistTGScenes.Items[ci].ToString());
                 if (v != null)
                 { 
@@ -290,7 +292,7 @@ namespace Vortex10
                         }
                         catch
                         {
-
+                            vData.RemoveRange(vdc, vData.Count - vdc);
                         }
                     }
                 }
@@ -885,6 +887,10 @@ namespace Vortex10
         {
             // The report text is copied through the clipboard, which replaces the clipboard's
             // contents, and pasted at the end of the report.
+            if (string.IsNullOrEmpty(txtTO_Inp.Text))
+            {
+                return;
+            }
             System.Windows.Forms.Clipboard.SetText(txtTO_Inp.Text);
             rtfReport.SelectionStart = rtfReport.TextLength;
             if (rtfReport.TextLength > 0)
