@@ -258,6 +258,16 @@ namespace vortex10lib
                     }
                     for (int i = 0; i < scene.istates; i++)
                     {
+                        if (age == 0)
+                        {
+                            scene.isvars[i] = scene.GetObjVal(scene.isfuncs[i].BirthState);
+                            isstates[i] = scene.isvars[i];
+                        }
+                        else
+                        {
+                            scene.isvars[i] = scene.GetObjVal(scene.isfuncs[i].InitState);
+                            isstates[i] = scene.isvars[i];
+                        }
                         // The other-ID state is loaded into specvars only when the loop passes the
                         // state just after OIDvar. This keeps the next state's function able to
                         // see the linked animal's values.
@@ -799,9 +809,10 @@ namespace vortex10lib
                     return true;
                 }
                 comm_parents = 0;
-                ks = sire.ndx;
+                Animal sr = clone ? dam : sire;
+                ks = sr.ndx;
                 kd = dam.ndx;
-                double kfather = sire.known;
+                double kfather = sr.known;
                 double kmother = dam.known;
                 for (int i = 0; i < ndx; i++)
                 {
@@ -815,7 +826,7 @@ namespace vortex10lib
                     if (i > ks)
                         comm_parents = anim.kinships[ks];
                     else
-                        comm_parents = sire.kinships[i];
+                        comm_parents = sr.kinships[i];
                     if (i > kd)
                         dam_kin = anim.kinships[kd];
                     else
