@@ -109,7 +109,7 @@ namespace vortex10lib
                 if (scene.excludeLastPop && p.popIndx == nPops - 1) break;  // the last is the supplier pop & not part of metapop census result
                 cnt += p.N;
                 // Hermaphroditic scenarios leave the male total at 0, so under ExtDef1Sex
-                // isextinct reports them extinct.
+                // isextinct checks only the female total for them.
                 if (scene.mp != MateSystem.Hermaphroditic)
                     tm += p.Nmales;
                 tf += p.Nfemales;
@@ -140,7 +140,7 @@ namespace vortex10lib
         {
             if (scene.ExtDef1Sex)
             {
-                mextinct = (mNfemales == 0 || mNmales == 0);
+                mextinct = (mNfemales == 0 || (scene.mp != MateSystem.Hermaphroditic && mNmales == 0));
             }
             else
             {
