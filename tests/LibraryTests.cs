@@ -78,6 +78,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AHermaphroditicPopulationIsNotCountedExtinctForWantOfMales()
+        {
+            v10Project prj = MakeProject((s, dir) => { s.Polygamy = false; s.Hermaphroditic = true; Assert.True(s.updateReproductiveSystem()); });
+            Assert.True(prj.scenes[0].ExtDef1Sex);
+            Run(prj, true);
+
+            foreach (string[] r in SumRows(prj))
+                Assert.True(double.Parse(r[7]) > 100);        // N-extant, metapopulation too
+        }
+
+        [Fact]
         public void FullMortalityGivesExtinctionOneInTheFirstYearForEveryPopulation()
         {
             v10Project prj = MakeProject((s, dir) =>

@@ -698,9 +698,9 @@ namespace vortex10lib {
 
       public bool isextinct() {
          if (scene.ExtDef1Sex) {
-            // With the one-sex definition, extinction means either sex is absent, so
-            // hermaphroditic populations with no males always count as extinct.
-            pextinct = (mNmales == 0 || mNfemales == 0);
+            // With the one-sex definition, extinction means either sex is absent; hermaphroditic
+            // populations have no males, so only females are checked.
+            pextinct = ((scene.mp != MateSystem.Hermaphroditic && mNmales == 0) || mNfemales == 0);
             return pextinct;
          }
          // Otherwise the scenario's extinction expression counts as true when it evaluates above
