@@ -378,7 +378,7 @@ namespace vortex10lib
             this.btnCancel.TabIndex = 8;
             this.btnCancel.Text = "Stop";
             this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Visible = false;
+            this.btnCancel.Visible = true;
             this.btnCancel.Click += new EventHandler(this.btnRTStop_Click);
             // 
             // RTgraph
