@@ -213,7 +213,9 @@ namespace vortex10lib
 					if (increment > 0)
 					{
 						state = "=ST*(SCHOOSE((" + rs + "+123*SCENE)";
-						for (double v = minval; v <= maxval; v += increment)
+						int nv = 1 + (int)(0.00000001 + (maxval - minval) / increment);
+						double v = minval;
+						for (int j = 0; j < nv; j++, v += increment)
 							state += (";" + v.ToString("F10").TrimEnd(new char[] { '0' }));
 						state += "))+((ST=0)*" + baseval + ")";
 					}
@@ -397,6 +399,7 @@ namespace vortex10lib
 			string scene = STname + "(Base)";
 			// Any leftover Base scene is dropped first so the copy gets the expected name.
 			vpj.removeScenario(scene);
+			bscx = vpj.nscenes;
 			int scx = vpj.copyScenario(STbase, scene);
 			if (scx < 0)
 				return false;
@@ -694,10 +697,10 @@ namespace vortex10lib
 			{
 				STvar stv = STvars[i];
 				List<double> svals;
-				// LHS always builds the list from the range, ignoring any explicit value list, so
-				// every variable's list is as long as its range allows.
-				if (!isLHS && stv.Vals != null && stv.Vals.Count > 0)
-					svals = stv.Vals;
+				// An explicit value list is used when given (copied, since LHS draws remove
+				// values); otherwise the list is built from the range.
+				if (stv.Vals != null && stv.Vals.Count > 0)
+					svals = new List<double>(stv.Vals);
 				else
 				{
 					// A variable with no increment yields a null list and the whole call returns
