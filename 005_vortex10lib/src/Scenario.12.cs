@@ -516,7 +516,7 @@ namespace vortex10lib
 							if (nt == 9) { a.death(); i--;  break; }
 							if (dispflag) pops[j].getPopVars();
 							cprob = getdisprates(j);
-							if (cprob[nPops - 1] < 1.0e-5) { a.death(); i--; break; }
+							if (cprob[nPops - 1] < 1.0e-5) { idest = j; a.death(); i--; break; }
 							// Rescaling the draw below the new total forces a move from the
 							// saturated population.
 							rnum = cprob[nPops-1]*newRand.NextDouble();
