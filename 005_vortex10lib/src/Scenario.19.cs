@@ -272,7 +272,7 @@ namespace vortex10lib
                     }
                     else return false;
                 }
-                else if (!readNfiles())
+                else if (outNFlag && !readNfiles())
                 {
                     DialogResult res = MessageBox.Show("Reading .N data from prior iterations failed. \n\r Possible causes: No prior iterations to Resume; or Scenario input was changed. \n\r Do you want to re-start at iteration 1?", "Unable to resume Scenario " + name, MessageBoxButtons.YesNo);
                     if (res == DialogResult.Yes)
