@@ -220,6 +220,10 @@ namespace vortex10lib
                     else if (num > (this.maxBroods + 1))
                     {
                         pop.broods.RemoveRange(this.maxBroods + 1, num - (this.maxBroods + 1));
+                        if (flag)
+                        {
+                            pop.broods[this.maxBroods] = "=fn";
+                        }
                     }
                     // A maximum litter size of 0 switches to the normal-distribution model. Any
                     // missing mean or standard deviation defaults to 2.5 and 1.0.
