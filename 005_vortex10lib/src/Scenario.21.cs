@@ -297,8 +297,9 @@ namespace vortex10lib
                                 if (alive) a.alive = true;
                                 else a.death();
                                 // A sex change first releases the current mate bonds, so that no
-                                // partner is left holding a pairing of the wrong sex.
-                                if (a.sex != sex)  // if sex change
+                                // partner is left holding a pairing of the wrong sex. An animal of
+                                // both sexes goes out as 0 and stays so when 0 comes back.
+                                if (a.sex != sex && !(a.sex == Sex.Both && sex == Sex.Female))  // if sex change
                                 {
                                     a.freemate();
                                     a.sex = sex;
