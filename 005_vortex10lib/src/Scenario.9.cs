@@ -691,6 +691,13 @@ namespace vortex10lib
                 if(vpj.v10Error=="OK")
                 vpj.v10Error = "Error in runScenario";
                 return false; }
+            finally
+            {
+                if (runSTbase)
+                    ST = firstST;
+                if (popbase)
+                    useStudbook = firstSB;
+            }
           // Reached only on success; early returns and exceptions leave isSTbase set.
           isSTbase = false;
 
