@@ -999,7 +999,7 @@ namespace vortex10lib {
         {
             int n = this.pops[0].psfuncs.Count + 1;
             statevar newStateVar = new statevar(this, "PS" + n.ToString());
-            foreach (Population p in this.pops) p.psfuncs.Add(newStateVar);
+            foreach (Population p in this.pops) p.psfuncs.Add(new statevar(newStateVar));
             this.pstates = n;
             return n;
         }
