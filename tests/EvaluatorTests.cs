@@ -87,6 +87,16 @@ namespace Tests
             Assert.Equal(13, m.RunVMacro());
             sc.vars[13] = 2;
             Assert.Equal(0, m.RunVMacro());
+
+            // CONTINUE and BREAK in a DOWHILE loop; an ELSE after a closed inner IF.
+            var loop = new vMacro(sc, macroType.GLOBAL, new List<string> { "COUNT = 0", "TOTAL = 0", "DOWHILE COUNT<5", "COUNT = COUNT+1",
+                "IF COUNT=2", "CONTINUE", "END", "IF COUNT=4", "BREAK", "END", "TOTAL = TOTAL+COUNT", "END",
+                "IF N>5", "IF N>100", "RETURN 0", "END", "ELSE", "RETURN 1", "END", "RETURN TOTAL" });
+            loop.initMacro();
+            Assert.Equal("OK", sc.vpj.v10Error);
+            Assert.Equal(1, loop.RunVMacro());
+            sc.vars[13] = 6;
+            Assert.Equal(4, loop.RunVMacro());
         }
     }
 }

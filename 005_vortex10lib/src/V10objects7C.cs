@@ -145,16 +145,16 @@ namespace vortex10lib
             for (i = 0; i < steps.Count; i++)
             {
                 s = steps[i];
-                // CONTINUE jumps to the sReturn of the nearest earlier DO or DOWHILE. For DO that
-                // is the index of its WHILE, so the condition is tested again. For DOWHILE it is
-                // past its END, as set when END was parsed. Nesting depth is not counted here.
+                // CONTINUE jumps to the nearest earlier DO or DOWHILE whose loop still encloses
+                // it. For DO the target is the index of its WHILE, so the condition is tested
+                // again. For DOWHILE it is the DOWHILE itself, which tests its condition again.
                 if (s.sType == StepName.CONTINUE)
                 {
                     for (int j = i - 1; j >= 0; j--)
                     {
-                        if (steps[j].sType == StepName.DO || steps[j].sType == StepName.DOWHILE)
+                        if ((steps[j].sType == StepName.DO || steps[j].sType == StepName.DOWHILE) && steps[j].sReturn > i)
                         {
-                            s.sReturn = steps[j].sReturn;
+                            s.sReturn = steps[j].sType == StepName.DOWHILE ? j : steps[j].sReturn;
                             // step may be a value type, so the changed copy is written back into
                             // the list. The same remove-and-insert pattern is used everywhere a
                             // step's sReturn is changed.
@@ -168,11 +168,12 @@ namespace vortex10lib
                 {
                     for (int j = i - 1; j >= 0; j--)
                     {
-                        if (steps[j].sType == StepName.DO || steps[j].sType == StepName.DOWHILE)
+                        if ((steps[j].sType == StepName.DO || steps[j].sType == StepName.DOWHILE) && steps[j].sReturn > i)
                         {
-                            // BREAK goes one past the loop's sReturn. For DO, its WHILE is at
-                            // sReturn, so this lands on the step after the WHILE.
-                            s.sReturn = 1 + steps[j].sReturn;
+                            // For DO, BREAK goes one past the loop's sReturn; its WHILE is at
+                            // sReturn, so this lands on the step after the WHILE. For DOWHILE,
+                            // sReturn is already just past its END.
+                            s.sReturn = steps[j].sType == StepName.DOWHILE ? steps[j].sReturn : 1 + steps[j].sReturn;
                             steps.RemoveAt(i);
                             steps.Insert(i, s);
                             break;
@@ -478,13 +479,21 @@ namespace vortex10lib
                             break;
                         case "ELSE":
                             newStep.sType = StepName.ELSE;
-                            // ELSE attaches to the nearest earlier IF, with no nesting count. Both
-                            // targets point just past the ELSE until END rewires them.
+                            // ELSE attaches to the nearest earlier IF not already closed by an
+                            // END. Both targets point just past the ELSE until END rewires them.
+                            int nelse = 0;
                             for (i = steps.Count - 1; i >= 0; i--)
                             {
                                 stepA = steps[i];
-                                if (stepA.sType == StepName.IF)
+                                if (stepA.sType == StepName.END) nelse++;
+                                else if (stepA.sType == StepName.DOWHILE && nelse > 0) nelse--;
+                                else if (stepA.sType == StepName.IF)
                                 {
+                                    if (nelse > 0)
+                                    {
+                                        nelse--;
+                                        continue;
+                                    }
                                     newStep.sReturn = steps.Count + 1;
                                     stepA.sReturn = steps.Count + 1;
                                     steps.RemoveAt(i);
@@ -504,7 +513,7 @@ namespace vortex10lib
                         case "QUIT":
                         case "EXIT":
                             newStep.sType = StepName.RETURN;
-                            if (s.Length > 1) newStep.stepEval = scene.translateObject(stepStr.Substring(6).Trim());
+                            if (s.Length > 1) newStep.stepEval = scene.translateObject(stepStr.Substring(s[0].Length).Trim());
                             newStep.sReturn = steps.Count + 1;
                             break;
                         case "LIST":
@@ -838,11 +847,11 @@ namespace vortex10lib
                                 string vname = mVars[ri];
                                 // Assigning P or POPULATION a different 1-based population number
                                 // moves the individual and updates the emigrant and immigrant
-                                // counts. Out-of-range numbers update vars[15] only. pop is
-                                // dereferenced here, so it must be set.
+                                // counts. Out-of-range numbers update vars[15] only. The current
+                                // population is pop, or the individual's own when pop is not set.
                                 if ((vname == "P" || vname == "POPULATION"))
                                 {
-                                    if (val != pop.popIndx + 1) //Then moving the bugger...
+                                    if (val != (pop ?? ind.Pop).popIndx + 1) //Then moving the bugger...
                                     {
                                         scene.vars[15] = val;
                                         int nPop = (int)val - 1; //0-indexed
