@@ -1035,10 +1035,10 @@ namespace vortex10lib
                         {
                             for (int i = 0; i < (pstates - 1); i++) pwriter.Write(p.psfuncs[i].Label + "; ");
                             pwriter.WriteLine(p.psfuncs[pstates - 1].Label);
-                            // The values come from the scenario's psvars, while the labels come
-                            // from p.psfuncs, so every population file shows the same values.
-                            for (int i = 0; i < (pstates - 1); i++) pwriter.Write(psvars[i].ToString() + "; ");
-                            pwriter.WriteLine(psvars[pstates - 1]);
+                            // The values come from p.psstates and the labels from p.psfuncs, so each
+                            // population file shows that population's own values.
+                            for (int i = 0; i < (pstates - 1); i++) pwriter.Write(p.psstates[i].ToString() + "; ");
+                            pwriter.WriteLine(p.psstates[pstates - 1]);
                         }
                         else
                         {
