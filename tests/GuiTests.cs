@@ -186,6 +186,8 @@ namespace Tests
             using (frmMain f = Open(file, false))
             {
                 Get<TextBox>(f, "txt_censusRuns").Text = "3";
+                Get<CheckBox>(f, "chkHoldingPen").Checked = true;
+                Get<TextBox>(f, "txt_HoldingPen").Text = "5";
                 Scenario s = f.VPJ.scenes[0];
                 s.delayMort0 = true;
                 s.pops[0].DDRepro = true;
@@ -195,7 +197,9 @@ namespace Tests
                 Call(f, "menuFileSave_Click");
                 Answer(() => f.Dispose(), "No");
             }
-            Scenario r = new v10Project(file, false).scenes[0];
+            v10Project reopened = new v10Project(file, false);
+            Assert.Equal(5, reopened.HoldingPen);
+            Scenario r = reopened.scenes[0];
             Assert.Equal(3, r.censusRuns);
             Assert.True(r.delayMort0);
             Assert.True(r.pops[0].DDRepro);

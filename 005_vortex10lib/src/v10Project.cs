@@ -596,6 +596,40 @@ namespace vortex10lib
                 so.AppendChild(child);
                 child = cfsetup.CreateElement("quietRuns"); child.InnerText = quietRuns.ToString();
                 so.AppendChild(child);
+                child = cfsetup.CreateElement("excludeLastPop"); child.InnerText = excludeLastPop.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("AnimListFlag"); child.InnerText = animListFlag.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("fullAnimList"); child.InnerText = fullAnimList.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("censusFlag"); child.InnerText = censusFlag.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("censusRuns"); child.InnerText = censusRuns.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("outHFlag"); child.InnerText = outHFlag.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("outGSvars"); child.InnerText = outGSvars.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("outPSvars"); child.InnerText = outPSvars.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("ISHarvest"); child.InnerText = ISHarvest.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("breedPriority"); child.InnerText = breedPriority.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("MKsubset"); child.InnerText = MKsubset.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("GDinclude"); child.InnerText = includeExtinctGDTallies.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("PSinclude"); child.InnerText = includeExtinctPSTallies.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("delayMort0"); child.InnerText = delayMort0.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("dynamicISupdate"); child.InnerText = dynamicISupdate.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("HoldingPen"); child.InnerText = HoldingPen.ToString();
+                so.AppendChild(child);
+                child = cfsetup.CreateElement("TranslocateRandom"); child.InnerText = translocateRandomSequence.ToString();
+                so.AppendChild(child);
                 child = cfsetup.CreateElement("UndocumentedOptions"); child.InnerText = undocString;
                 so.AppendChild(child);
 
@@ -928,7 +962,7 @@ namespace vortex10lib
             try
             {
                 //fix up STs references
-                if (scenes[sc].ST)
+                if (scenes[sc].ST && STs != null)
                 {
                     // Counts down so RemoveAt does not skip the item that shifts into the freed
                     // slot.
@@ -977,7 +1011,7 @@ namespace vortex10lib
                 string infilename = vpath + "/" + name + "_Xfile.xml";    //saved once and copied for each of the next sets.
                 // The project is saved with the copies included, so the spawned processes can find
                 // them by index.
-                SaveXMLProject(infilename);
+                if (!SaveXMLProject(infilename)) return false;
 
                 //setup the lists of command lines for writing before spawning
                 int countnew = nscenes - firstScIndex;
