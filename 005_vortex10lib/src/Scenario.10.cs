@@ -90,9 +90,8 @@ namespace vortex10lib
                                 i = lin.IndexOf('(');
                                 a = Convert.ToDouble(lin.Substring(0, i));
                                 i = lin.IndexOf("SE");
-                                // Skips the "SE", the equals sign and one more character, which
-                                // places the start of the SE value in front. Only the SD value
-                                // that follows is parsed.
+                                // Skips the "SE" and the separator after it, which places the SD
+                                // value in front. Only the SD value is parsed.
                                 lin = lin.Substring(3 + i);
                                 i = lin.IndexOf("SD");
                                 SD = Convert.ToDouble(lin.Substring(0, i));
@@ -317,7 +316,7 @@ namespace vortex10lib
                             }
                             metapop.yrcensus[k] = c;
                         }
-                        //	mean time to first extinction was	1.0500 years	SE=0.9034 years	SD=2.5196 years	C.V.=239.9506%
+                        //	mean time to first extinction was 1.05 years (0.90 SE, 2.52 SD).
                         do
                         {
                             lin = sr.ReadLine();

@@ -493,9 +493,9 @@ namespace vortex10lib
 
                 for (int cat = 0; cat < istates; cat++)
                 {
-                    // Points at the 5th slot (femmort) of this state's 7-slot block, which starts
-                    // at 16 + nPops + 7*cat; the three slots reset here are femmort, harv mort and
-                    // harv remove.
+                    // Points at the 5th slot of this state's 7-slot block, which starts at
+                    // 16 + nPops + 7*cat; the three slots reset here hold the sire's, the dam's and
+                    // the other-ID animal's state, as Animal.fillIndivVars fills them.
                     int i = 20 + nPops + 7 * cat;
                     specvars[i] = 0;
                     if (specvarsDefault[i] != -1)

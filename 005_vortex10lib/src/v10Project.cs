@@ -230,8 +230,8 @@ namespace vortex10lib
                 {
                     string tag = "";
                     it = ite.Current.Select("Name"); if (it.MoveNext()) tag = it.Current.Value;
-                    // The ST base is passed as null here; the saver reads STbase.name, so a base
-                    // has to be set before the project is saved.
+                    // No template is passed: the constructor takes the scenario saved under the
+                    // ST's name as its base, whose name the saver writes.
                     STscenario STsc = new STscenario(this, null, tag);
 
                     it = ite.Current.Select("Random"); if (it.MoveNext()) STsc.Sampled = Convert.ToBoolean(it.Current.Value);
@@ -274,9 +274,8 @@ namespace vortex10lib
                                 it = itvals.Current.Select("val");
                                 while (it.MoveNext())
                                 {
-                                    // Values are parsed with the current culture; a file saved
-                                    // under the other decimal format may fail to parse or read
-                                    // wrongly.
+                                    // Values are parsed with the current culture; reading the
+                                    // scenarios has already converted the file to it.
                                     double val = Convert.ToDouble(it.Current.Value);
                                     Vals.Add(val);
                                 }
