@@ -11,7 +11,7 @@ namespace Vortex10
     {
     public partial class frmMain : System.Windows.Forms.Form
         {
-#if false // older copy of UpdateTableAndPlot; the fuller one in frmMain.2.cs is built
+#if false // older copy of UpdateTableAndPlot; the fuller one in frmMain.TableAndPlot.cs is built
         /// <summary> Resize the Trajectory Graphs Tab plot and data grid.
         /// </summary>
         private void UpdateTableAndPlot()
