@@ -45,7 +45,7 @@ namespace Vortex10
             init = false;
             // Column 0 holds row captions, columns 1..nPops the populations, and the last column a
             // hidden tag; with 3 populations there are 5 columns and the tag sits in column 4.
-            int cols = this.fg_Harvest.Cols.Count = this.fg_Female.Cols.Count = this.fg_Male.Cols.Count = scene.nPops + 2;
+            this.fg_Harvest.Cols.Count = this.fg_Female.Cols.Count = this.fg_Male.Cols.Count = scene.nPops + 2;
             this.fg_Harvest.Cols[this.fg_Harvest.Cols.Count - 1].Visible = this.fg_Female.Cols[this.fg_Female.Cols.Count - 1].Visible = this.fg_Male.Cols[this.fg_Male.Cols.Count - 1].Visible = false; // hide the last col (used for tagging).
             for (int ip = 1; ip <= scene.nPops; ip++)
             {

@@ -741,11 +741,11 @@ namespace Vortex10
                 // The divisors are tried in the order 2, 3, 5; for example 4 gives 2, 9 gives 3,
                 // and 7 gives no minor ticks.
                 if (major % 2 == 0) 
-                    minor = (int)major / 2;
+                    minor = major / 2;
                 else if (major % 3 == 0)
-                    minor = (int)major / 3;
+                    minor = major / 3;
                 else if (major % 5 == 0)
-                    minor = (int)major / 5;
+                    minor = major / 5;
                 }
             // Step counts are turned back into axis units; for example 4 and 2 steps with interval
             // 5 become 20 and 10.

@@ -505,11 +505,11 @@ namespace Vortex10
                                                         double deviation = Convert.ToDouble(GetPopDataPoint(k, r, cboTGYAxis.SelectedItem.ToString(), "Standard Deviation", c));
                                                         if (cboTG_ErrorBars.SelectedItem.ToString().Contains("95"))
                                                         {
-                                                            deviation = (double)vortex10lib.stats.ConfidenceInterval(deviation, 95, (double)RunOns[i].nRuns);
+                                                            deviation = vortex10lib.stats.ConfidenceInterval(deviation, 95, (double)RunOns[i].nRuns);
                                                         }
                                                         else
                                                         {
-                                                            deviation = (double)vortex10lib.stats.ConfidenceInterval(deviation, 90, (double)RunOns[i].nRuns);
+                                                            deviation = vortex10lib.stats.ConfidenceInterval(deviation, 90, (double)RunOns[i].nRuns);
                                                         }
                                                         eBarDown[m, row] = Convert.ToDouble(plotData[m, row]) - deviation;
                                                         eBarUp[m, row] = Convert.ToDouble(plotData[m, row]) + deviation;
@@ -531,11 +531,11 @@ namespace Vortex10
                                                         errorValue = Convert.ToDouble(GetPopDataPoint(k, r, cboTGYAxis.SelectedItem.ToString(), "Standard Error", c));
                                                         if (cboTG_ErrorBars.SelectedItem.ToString().Contains("95"))
                                                         {
-                                                            errorValue = (double)vortex10lib.stats.ConfidenceInterval(errorValue, 95, (double)RunOns[i].nRuns);
+                                                            errorValue = vortex10lib.stats.ConfidenceInterval(errorValue, 95, (double)RunOns[i].nRuns);
                                                         }
                                                         else
                                                         {
-                                                            errorValue = (double)vortex10lib.stats.ConfidenceInterval(errorValue, 90, (double)RunOns[i].nRuns);
+                                                            errorValue = vortex10lib.stats.ConfidenceInterval(errorValue, 90, (double)RunOns[i].nRuns);
                                                         }
                                                     }
                                                     // Bars are symmetric about the plotted value.
@@ -629,11 +629,11 @@ namespace Vortex10
                                                                             cboTGYAxis.SelectedItem.ToString(), "Standard Deviation", c));
                                                     if (cboTG_ErrorBars.SelectedItem.ToString().Contains("95"))
                                                     {
-                                                        deviation = (double)vortex10lib.stats.ConfidenceInterval(deviation, 95, (double)RunOns[i].nRuns);
+                                                        deviation = vortex10lib.stats.ConfidenceInterval(deviation, 95, (double)RunOns[i].nRuns);
                                                     }
                                                     else
                                                     {
-                                                        deviation = (double)vortex10lib.stats.ConfidenceInterval(deviation, 90, (double)RunOns[i].nRuns);
+                                                        deviation = vortex10lib.stats.ConfidenceInterval(deviation, 90, (double)RunOns[i].nRuns);
                                                     }
                                                     eBarDown[m, row] = Convert.ToDouble(plotData[m, row]) - deviation;
                                                     eBarUp[m, row] = Convert.ToDouble(plotData[m, row]) + deviation;
@@ -658,11 +658,11 @@ namespace Vortex10
                                                                             cboTGYAxis.SelectedItem.ToString(), "Standard Error", c));
                                                     if (cboTG_ErrorBars.SelectedItem.ToString().Contains("95"))
                                                     {
-                                                        errorValue = (double)vortex10lib.stats.ConfidenceInterval(errorValue, 95, (double)RunOns[i].nRuns);
+                                                        errorValue = vortex10lib.stats.ConfidenceInterval(errorValue, 95, (double)RunOns[i].nRuns);
                                                     }
                                                     else
                                                     {
-                                                        errorValue = (double)vortex10lib.stats.ConfidenceInterval(errorValue, 90, (double)RunOns[i].nRuns);
+                                                        errorValue = vortex10lib.stats.ConfidenceInterval(errorValue, 90, (double)RunOns[i].nRuns);
                                                     }
                                                 }
                                                 eBarDown[m, row] = Convert.ToDouble(plotData[m, row]) - errorValue;

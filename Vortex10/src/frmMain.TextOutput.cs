@@ -479,14 +479,14 @@ namespace Vortex10
             {
                 // Any stat not starting with "Mean" takes the second column of the pair.
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 1];
+                    return vData[dataRow][year, 1];
 
                 return vData[dataRow][year, 2]; // upper 95% CL
             }
             else if (varName == "P[extinction]")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 3];
+                    return vData[dataRow][year, 3];
 
                 return vData[dataRow][year, 4]; // upper 95% CL
             }
@@ -499,74 +499,74 @@ namespace Vortex10
                 // Mean, then Standard Error; any other stat falls through to the third column of
                 // the triple.
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 6];
+                    return vData[dataRow][year, 6];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 7];
+                    return vData[dataRow][year, 7];
 
-                return (object)vData[dataRow][year, 8];
+                return vData[dataRow][year, 8];
             }
             else if (varName == "N-extant")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 9];
+                    return vData[dataRow][year, 9];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 10];
+                    return vData[dataRow][year, 10];
 
-                return (object)vData[dataRow][year, 11];
+                return vData[dataRow][year, 11];
             }
             else if (varName == "N-all")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 12];
+                    return vData[dataRow][year, 12];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 13];
+                    return vData[dataRow][year, 13];
 
-                return (object)vData[dataRow][year, 14];
+                return vData[dataRow][year, 14];
             }
             else if (varName == "GeneDiv")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 15];
+                    return vData[dataRow][year, 15];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 16];
+                    return vData[dataRow][year, 16];
 
-                return (object)vData[dataRow][year, 17];
+                return vData[dataRow][year, 17];
             }
             else if (varName == "Inbreeding")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 18];
+                    return vData[dataRow][year, 18];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 19];
+                    return vData[dataRow][year, 19];
 
-                return (object)vData[dataRow][year, 20];
+                return vData[dataRow][year, 20];
             }
             else if (varName == "nAlleles")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 21];
+                    return vData[dataRow][year, 21];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 22];
+                    return vData[dataRow][year, 22];
 
-                return (object)vData[dataRow][year, 23];
+                return vData[dataRow][year, 23];
             }
             else if (varName == "nLethals")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 24];
+                    return vData[dataRow][year, 24];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 25];
+                    return vData[dataRow][year, 25];
 
-                return (object)vData[dataRow][year, 26];
+                return vData[dataRow][year, 26];
             }
             else if (varName == "TE")
             {
                 if (stat.StartsWith("Mean"))
-                    return (object)vData[dataRow][year, 27];
+                    return vData[dataRow][year, 27];
                 else if (stat == "Standard Error")
-                    return (object)vData[dataRow][year, 28];
+                    return vData[dataRow][year, 28];
 
-                return (object)vData[dataRow][year, 29];
+                return vData[dataRow][year, 29];
             }
             else if (varName == "medianTE")
             {
@@ -598,11 +598,11 @@ namespace Vortex10
                 if (g < vDataPSVars[loadedSceneIndex])
                 {
                     if (stat.StartsWith("Mean"))
-                        return (object)vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 1];
+                        return vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 1];
                     else if (stat == "Standard Error")
-                        return (object)vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 2];
+                        return vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 2];
                     else
-                        return (object)vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 3];
+                        return vData[dataRow][year, 30 + vDataGSVars[loadedSceneIndex] * 3 + g * 3 + 3];
                 }
                 return null;
             }

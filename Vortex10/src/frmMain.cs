@@ -483,7 +483,7 @@ namespace Vortex10
             // Force the validation of the current control prior to leaving the field.
             currentInputPageControl.Controls[0].Focus();
 
-            ((InputPageControl)(object)currentInputPageControl).UpdateVPJ();
+            ((InputPageControl)currentInputPageControl).UpdateVPJ();
 
             if (currentInputPageControl.Name == "ctrlScenarioSettings")
             {

@@ -1139,7 +1139,7 @@ namespace vortex10lib
                                 Animal anim = MyPop.anims[i];
                                 if (anim.age < aa)
                                 {
-                                    if (anim.dam != null && (object)anim.dam == (object)this)
+                                    if (anim.dam != null && anim.dam == this)
                                     {
                                         anim.death();
                                         if (isstates[0] == 0)

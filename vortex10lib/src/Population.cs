@@ -597,7 +597,7 @@ namespace vortex10lib {
                // Cumulative rounding: each age gets round(running total) minus what was already
                // handed out, so the counts always sum to round(dn0). Example: dn0=10 with shares
                // 0.33/0.33/0.34 gives 3.3→3, 6.6→7 (4), 10→10 (3).
-               dsum += ((double)dn0) * pf0[i] / sum;
+               dsum += dn0 * pf0[i] / sum;
                int k2 = ((int)(0.5 + dsum)) - k1;
                k1 += k2;
                f0.Add(k2);
@@ -607,7 +607,7 @@ namespace vortex10lib {
                for (int i = 0; i <= scene.maxage; i++) {
                   // dsum and k1 carry over from the female loop on purpose, so females and males
                   // together sum to round(dn0) rather than each sex being rounded on its own.
-                  dsum += ((double)dn0) * pm0[i] / sum;
+                  dsum += dn0 * pm0[i] / sum;
                   int k2 = ((int)(0.5 + dsum)) - k1;
                   k1 += k2;
                   m0.Add(k2);

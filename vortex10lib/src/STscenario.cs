@@ -274,7 +274,7 @@ namespace vortex10lib
 					// give.
 					if (k > 0)
 					{
-						ii = (int)(k / scale[i]);
+						ii = k / scale[i];
 						ii %= SVvals[i].Count;
 					}
 					stsc.gsfuncs[k0 + i].InitState = SVvals[i][ii];
@@ -375,7 +375,7 @@ namespace vortex10lib
 						int ii = k;
 						if (k > 0)
 						{
-							ii = (int)(k / scale[i]);
+							ii = k / scale[i];
 							ii %= SVvals[i].Count;
 						}
 						stsc.gsfuncs[k0 + i].InitState = SVvals[i][ii];

@@ -477,7 +477,7 @@ namespace vortex10lib
                         double rk2ktrunc;       //(Nn - K) as a real number
                         for (int i = 0; i < p.anims.Count; i++)
                         {
-                            Animal animal = (Animal)p.anims[i];
+                            Animal animal = p.anims[i];
                             if (animal.alive)
                             {
                                 if (AllowK)
@@ -503,7 +503,7 @@ namespace vortex10lib
                             double pctcut = rk2ktrunc / k2adults;
                             for (int i = 0; i < klist.Count; i++)
                             {
-                                Animal animal = (Animal)klist[i];
+                                Animal animal = klist[i];
                                 if ((pctcut >= 1.0) || (newRand.NextDouble() < pctcut))
                                 {
                                     animal.death();
@@ -526,7 +526,7 @@ namespace vortex10lib
                             int n = 0;
                             for (int i = 0; i < ntruncate; i++)
                             {
-                                Animal animal = (Animal)klist[n];
+                                Animal animal = klist[n];
                                 animal.death();
                                 p.ntruncated++;
 

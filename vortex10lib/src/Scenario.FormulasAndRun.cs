@@ -390,7 +390,7 @@ namespace vortex10lib
                 {
                     Evaluator eval = ((Evaluator)e);
                     if (!initEvaluator(eval, false, false, true))
-                        return (int)-1;
+                        return -1;
                     fill0SCvars();
                     resetDefaultVars();
                     eval.doEval(vars, specvars, gsvars, psvars, isvars, ppsvars);
@@ -745,8 +745,6 @@ namespace vortex10lib
                         for (int q = 0; q <= (nYears * nCensus); q++)
                         {
                             census thisCensus = thispop.yrcensus[q];
-                            // frac is computed but not used.
-                            double frac = Math.Ceiling((double)(q) / (double)(nCensus));
 
                             string[] sl = sr.ReadLine().Split(';');
                             if (q != Convert.ToInt32(sl[0]))
@@ -875,7 +873,6 @@ namespace vortex10lib
                         for (int q = 0; q <= (nYears * nCensus); q++)
                         {
                             census thisCensus = metapop.yrcensus[q];
-                            double frac = Math.Ceiling((double)(q) / (double)(nCensus));
 
                             string[] sl = sr.ReadLine().Split(';');
                             if (q != Convert.ToInt32(sl[0]))

@@ -678,7 +678,7 @@ namespace vortex10lib
                     else
                     {
                         if (lethGenes * 2.0 > lloci) lloci = (int)(0.5 + 2.0 * lethGenes);
-                        prLethalfunc = (double)lethGenes / (2 * lloci);
+                        prLethalfunc = lethGenes / (2 * lloci);
                         LEfunc = (double)lethalEquiv - lethGenes;
                     }
                     // Any non-lethal load must be worked out for each individual, so
@@ -748,7 +748,7 @@ namespace vortex10lib
             {
                 // The mtDNA allele count is taken out of the nuclear list here and added back at
                 // the end, after the lethal loci.
-                nmtalleles = (int)nalleles[1 + floci];
+                nmtalleles = nalleles[1 + floci];
                 nalleles.RemoveAt(1 + floci);
             }
             for (i = 1 + floci; i < nnloci; i++) nalleles.Add(0);

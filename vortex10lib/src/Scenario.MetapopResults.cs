@@ -163,7 +163,7 @@ namespace vortex10lib
                     // needs at least mba+1 entries.
                     for (int j = 0; j < mba; j++)
                     {
-                        yy = (double)(metapop.tnm[j]) / (double)rnr;
+                        yy = (double)(metapop.tnm[j]) / rnr;
                         ttmg += metapop.tnm[j];
                         outWriter.Write(yy.ToString("0.00").PadLeft(8));
                     }
@@ -172,14 +172,14 @@ namespace vortex10lib
                     // the Adults column lines up with the female row. For example, with mba=2 and
                     // fba=4, two blanks are written.
                     for (int j = mba; j < fba; j++) outWriter.Write("        ");
-                    yy = (double)(metapop.tnm[mba]) / (double)rnr;
+                    yy = (double)(metapop.tnm[mba]) / rnr;
                     outWriter.Write(yy.ToString("0.00").PadLeft(8));
                     yy = (double)ttmg / rnr;
                     outWriter.WriteLine(yy.ToString("0.00").PadLeft(10) + " Males");
                 }
                 for (int j = 0; j < fba; j++)
                 {
-                    double yy = (double)(metapop.tnf[j]) / (double)rnr;
+                    double yy = (double)(metapop.tnf[j]) / rnr;
                     ttfg += metapop.tnf[j];
                     outWriter.Write(yy.ToString("0.00").PadLeft(8));
                 }
@@ -188,7 +188,7 @@ namespace vortex10lib
                 // classes.
                 for (int j = fba; j < mba; j++) outWriter.Write("        ");
                 {
-                    double yy = (double)(metapop.tnf[fba]) / (double)rnr;
+                    double yy = (double)(metapop.tnf[fba]) / rnr;
                     outWriter.Write(yy.ToString("0.00").PadLeft(8));
                 }
                 {
@@ -339,7 +339,7 @@ namespace vortex10lib
                             // This solves H_t/H_0 = (1 - 1/(2Ne))^t for Ne, with t measured in
                             // generations. For example, a ratio of 0.9 over t = 10 gives 1 -
                             // 0.9^0.1 = 0.01048, so Ne = 0.5 / 0.01048 ≈ 47.7.
-                            double xt = (double)(nYears - 1) / (double)meantgen;
+                            double xt = (double)(nYears - 1) / meantgen;
                             double ne = 1.0 - Math.Pow(yrc.shet / metapop.yrcensus[nCensus].shet, 1.0 / xt);
                             ne = .50 / ne;
                             outWriter.WriteLine("Mean Ne calculated from loss of gene diversity (using T from 1st population): " + ne.ToString("0.00"));

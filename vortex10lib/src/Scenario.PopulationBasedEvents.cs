@@ -56,7 +56,6 @@ private bool pb_Breed()
                     // for all pops
                     int ct = 0;
                     int npups = 0;
-                    int ct1 = 0;
                     int nf = 0;
                     if (!p.fillPopVars(false))
                         return false;

@@ -132,7 +132,7 @@ namespace vortex10lib
                         {
                             // Single letters A to Z map to slots 0 to 25. Any other single
                             // character, such as a digit, is ignored.
-                            int j = varname[0] - (Int32)'A';
+                            int j = varname[0] - 'A';
                             if ((j >= 0) && (j < 26))
                             {
                                 varsDefault[j] = defaultVals[i];

@@ -190,12 +190,12 @@ namespace vortex10lib
         #region readstud
         private bool readStudfile(string filename)
         {
-            return readStudfile(filename, (Population)null);
+            return readStudfile(filename, null);
         }
         
         private bool readStudfile(string filename, int p)
         {
-            if (p >= nPops) return readStudfile(filename, (Population)null);
+            if (p >= nPops) return readStudfile(filename, null);
             if (p < 0)
             {
                 vpj.v10Error = "Invalid population code for reading studbook file";

@@ -582,7 +582,7 @@ namespace vortex10lib
             {
                 if (mvar.Length == 1)
                 {
-                    return ((int)mvar[0] - (int)'A');
+                    return (mvar[0] - 'A');
                 }
                 char[] delim = { '(', ')' };
                 if (mvar.StartsWith("CAT") || mvar.StartsWith("VAR"))
@@ -709,12 +709,12 @@ namespace vortex10lib
 
         public double RunVMacro()
         {
-            return RunVMacro((Population)null, (Animal)null);
+            return RunVMacro(null, null);
         }
 
         public double RunVMacro(Population pop)
         {
-            return RunVMacro(pop, (Animal)null);
+            return RunVMacro(pop, null);
         }
 
         public double RunVMacro(Animal anim)

@@ -61,9 +61,9 @@ namespace vortex10lib
                 throw new Exception("Mismatched parentheses in input function");
             }
             // A trailing delimiter adds no final empty field: "a;" gives only "a".
-            if (fieldEnd < (int)s.Length)  // Add the remaining field
+            if (fieldEnd < s.Length)  // Add the remaining field
             {
-                retval.Add(s.Substring(fieldEnd, (int)s.Length - fieldEnd));
+                retval.Add(s.Substring(fieldEnd, s.Length - fieldEnd));
             }
 
             return retval.ToArray();
