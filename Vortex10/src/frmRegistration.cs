@@ -25,7 +25,7 @@ namespace Vortex10
             StartPosition = FormStartPosition.CenterParent;
             string[] labels = { "Name:", "Organisation:", "E-mail:" };
             string[] saved = File.Exists(RegFile) ? File.ReadAllLines(RegFile) : new string[0];
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < boxes.Length; i++)
             {
                 Controls.Add(new Label { Text = labels[i], Left = 10, Top = 14 + 30 * i, Width = 90 });
                 boxes[i] = new TextBox { Left = 100, Top = 10 + 30 * i, Width = 290 };

@@ -1,6 +1,6 @@
 // Stand-in for the ComponentOne C1Chart WinForms control, written from the project's callers:
 // only the members they use. It draws its axes, the series of Group0 (Y axis) and Group1 (second
-// Y axis) as lines, symbols, bars or high-low bars, and the legend; the same drawing serves the
+// Y axis) as lines, symbols or high-low bars, and the legend; the same drawing serves the
 // screen, SaveImage and PrintChart.
 using System;
 using System.Collections.Generic;

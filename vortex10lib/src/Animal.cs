@@ -679,7 +679,7 @@ namespace vortex10lib
                     kinships[ndx] = (int)(50000 * (1 + inb));
                     if (MyPop.setKinFunc == false)
                     {
-                        // Founders with no kinship function share kinship 2F with everyone
+                        // Founders with no kinship function share kinship F with everyone
                         // earlier. When F is zero, the entries keep the array's default of zero.
                         if (inb > 0)
                             for (int i = 0; i < ndx; i++)

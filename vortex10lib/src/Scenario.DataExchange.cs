@@ -648,7 +648,7 @@ namespace vortex10lib
         /// Pause the simulation executing in a macro and export individual data for the next step
         /// </summary>
         /// <param name="inMacro">true if simulation is running in macro mode</param>
-        /// <returns>0 if simulation is to run to completion, 1 continue with pause, -1 for a error</returns>
+        /// <returns>0 if simulation is to run to completion, 1 continue with pause, 2 one step and pause again, -1 for a error</returns>
         public int vPause(bool inMacro)
         {
             // The animal list is written out before the dialog, so the user can edit these files
@@ -664,10 +664,10 @@ namespace vortex10lib
             // pause are always applied.
             if (!readback(workpath)) return -1;
 
-            // 2 means pause once more and then stop; 1 keeps pausing; 0 runs on without pausing;
+            // 2 proceeds one step and pauses again; 1 keeps pausing; 0 runs on without pausing;
             // -1 stops the run.
             if (result == DialogResult.Yes)
-                return 2;  // pause and terminate
+                return 2;  // one step
             else if (result == DialogResult.OK)
                 return 1;   // in pause mode
             else if (result == DialogResult.Cancel)

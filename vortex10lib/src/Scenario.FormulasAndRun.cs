@@ -490,10 +490,9 @@ namespace vortex10lib
             }
         }
         /// <summary>
-        /// Values from the project that are unset in the scenario fill it in: breedPriority only
-        /// when the project value is non-zero, MKsubset only when the scenario's is negative, and
-        /// HoldingPen only when the scenario's is below 1. The two boolean options can only be
-        /// switched on from the project.
+        /// The project's output and tally options replace the scenario's; then the main-window
+        /// options fill it in as copyNewSpecialOptionsToScenario does, and the project's
+        /// undocumented options are appended.
         /// </summary>
         public bool copyOldSpecialOptionsToScenario()
         {
@@ -521,8 +520,10 @@ namespace vortex10lib
         }
 
         /// <summary>
-        /// The options that the main window sets on the project fill in the scenario, as described
-        /// for copyOldSpecialOptionsToScenario.
+        /// The options that the main window sets on the project fill in the scenario where it
+        /// leaves them unset: breedPriority only when the project value is non-zero, MKsubset only
+        /// when the scenario's is negative, and HoldingPen only when the scenario's is below 1. The
+        /// two boolean options can only be switched on from the project.
         /// </summary>
         public bool copyNewSpecialOptionsToScenario()
         {
@@ -656,7 +657,7 @@ namespace vortex10lib
                 actualRuns = nRuns;
                 // Starts at iter0, so a resumed run continues after the iterations already
                 // completed. A failed iteration lowers nRuns to i+1, which ends the loop and makes
-                // the report cover only completed iterations. nRuns is restored only on the
+                // the report cover the iterations up to the failed one. nRuns is restored only on the
                 // success path.
                 for (int i = iter0; i < nRuns; i++)
                 {

@@ -425,8 +425,7 @@ namespace vortex10lib
                         case "ENDWHILE":
                             newStep.sType = StepName.END;
                             // END closes the nearest unmatched DOWHILE or IF. Nested ENDs are
-                            // counted, but a DOWHILE or IF already closed is not skipped, so it
-                            // can be matched again.
+                            // counted, so a DOWHILE or IF that an earlier END closed is skipped.
                             int nif = 0;
                             for (i = steps.Count - 1; i >= 0; i--)
                             {

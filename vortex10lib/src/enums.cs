@@ -31,7 +31,7 @@ namespace vortex10lib
 
     /// <summary>
     /// Running tallies across runs. Most fields come as a sum and a sum of squares pair (s/ss
-    /// prefixes), and the lambda and tex fields carry sum, variance and count.
+    /// prefixes), and the lambda and tex fields carry sum, sum of squares (an SD after the analysis) and count.
     /// </summary>
     public struct census
     {
