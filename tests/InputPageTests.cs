@@ -91,6 +91,25 @@ namespace Tests
         }
 
         [Fact]
+        public void InitialPopulationSizeShowsTheAge0RowOnceWithEachAgesCount()
+        {
+            Scenario sc = new v10Project(NewProjectFile(), true).scenes[0];
+            sc.EnableAge0InitialN = true;
+            sc.SAD = sc.PropAgeDistrib = false;
+            sc.SpecifiedAgeDistrib = true;
+            sc.pops[0].f0 = Enumerable.Range(10, sc.maxage + 1).ToList();
+            ctrlInitialPopulationSize page = new ctrlInitialPopulationSize(sc);
+            C1FlexGrid female = Find<C1FlexGrid>(page, "fg_Female");
+            Find<RadioButton>(page, "radio_PropAgeDistrib").Checked = true;
+            Find<RadioButton>(page, "radio_SpecifiedAgeDistrib").Checked = true;
+            Assert.Equal(sc.maxage + 2, female.Rows.Count);
+            Assert.Equal("Age 1", female[2, 0]);
+            Assert.Equal(11, Convert.ToInt32(female[2, 1]));
+            Assert.True(page.UpdateVPJ());
+            Assert.Equal(Enumerable.Range(10, sc.maxage + 1), sc.pops[0].f0);
+        }
+
+        [Fact]
         public void StateVariablesStoresAGlobalVariableAndRefusesABadFunction()
         {
             string file = NewProjectFile();

@@ -86,29 +86,31 @@ namespace Vortex10
         private void SetTableVarNames()
         {
             // Rows 1..maxage are tagged first. Inserting at row 1 then pushes them down one, so
-            // age 0 sits on row 1: with maxage 3, ages 1..3 move to rows 2..4.
+            // age 0 sits on row 1: with maxage 3, ages 1..3 move to rows 2..4. Once the age-0 row
+            // is in, later calls tag the rows below it and insert no second one.
+            int age0 = fg_Female.Rows.Count - Scene.maxage - 1;
             if (!Scene.PropAgeDistrib)
             {
                 for (int i = 1; i <= Scene.maxage; i++)
                 {
-                    fg_Female[i, 0] = "Age " + i.ToString();
-                    fg_Female[i, fg_Female.Cols.Count - 1] = "f0[" + i.ToString() + "]|int,0";
+                    fg_Female[i + age0, 0] = "Age " + i.ToString();
+                    fg_Female[i + age0, fg_Female.Cols.Count - 1] = "f0[" + i.ToString() + "]|int,0";
                     if (Scene.mp != MateSystem.Hermaphroditic)
                     {
-                        fg_Male[i, 0] = "Age " + i.ToString();
-                        fg_Male[i, fg_Male.Cols.Count - 1] = "m0[" + i.ToString() + "]|int,0";
+                        fg_Male[i + age0, 0] = "Age " + i.ToString();
+                        fg_Male[i + age0, fg_Male.Cols.Count - 1] = "m0[" + i.ToString() + "]|int,0";
                     }
                 }
                 if (Scene.EnableAge0InitialN)
                 {
-                    fg_Female.Rows.Insert(1);
+                    if (age0 == 0) fg_Female.Rows.Insert(1);
                     fg_Female[1, 0] = "Age 0";
                     fg_Female[1, fg_Female.Cols.Count - 1] = "f0[0]|int,0";
                     // The male grid has no rows for asexual scenarios, so no row is inserted
                     // there.
                     if (Scene.mp != MateSystem.Hermaphroditic)
                     {
-                        fg_Male.Rows.Insert(1);
+                        if (age0 == 0) fg_Male.Rows.Insert(1);
                         fg_Male[1, 0] = "Age 0";
                         fg_Male[1, fg_Male.Cols.Count - 1] = "m0[0]|int,0";
 
@@ -120,22 +122,22 @@ namespace Vortex10
             {
                 for (int i = 1; i <= Scene.maxage; i++)
                 {
-                    fg_Female[i, 0] = "Age " + i.ToString();
-                    fg_Female[i, fg_Female.Cols.Count - 1] = "pf0[" + i.ToString() + "]|double,0";
+                    fg_Female[i + age0, 0] = "Age " + i.ToString();
+                    fg_Female[i + age0, fg_Female.Cols.Count - 1] = "pf0[" + i.ToString() + "]|double,0";
                     if (Scene.mp != MateSystem.Hermaphroditic)
                     {
-                        fg_Male[i, 0] = "Age " + i.ToString();
-                        fg_Male[i, fg_Male.Cols.Count - 1] = "pm0[" + i.ToString() + "]|double,0";
+                        fg_Male[i + age0, 0] = "Age " + i.ToString();
+                        fg_Male[i + age0, fg_Male.Cols.Count - 1] = "pm0[" + i.ToString() + "]|double,0";
                     }
                 }
                 if (Scene.EnableAge0InitialN)
                 {
-                    fg_Female.Rows.Insert(1);
+                    if (age0 == 0) fg_Female.Rows.Insert(1);
                     fg_Female[1, 0] = "Age 0";
                     fg_Female[1, fg_Female.Cols.Count - 1] = "pf0[0]|double,0";
                     if (Scene.mp != MateSystem.Hermaphroditic)
                     {
-                        fg_Male.Rows.Insert(1);
+                        if (age0 == 0) fg_Male.Rows.Insert(1);
                         fg_Male[1, 0] = "Age 0";
                         fg_Male[1, fg_Male.Cols.Count - 1] = "pm0[0]|double,0";
                     }
