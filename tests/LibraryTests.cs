@@ -111,6 +111,24 @@ namespace Tests
         }
 
         [Fact]
+        public void PopulationBasedDeathsTakeTheFemalesWhereNoMaleDies()
+        {
+            v10Project prj = MakeProject((s, dir) =>
+            {
+                s.popbase = true;
+                foreach (Population p in s.pops)
+                {
+                    for (int i = 0; i < p.dffun.Count; i++) p.dffun[i] = 100.0;
+                    for (int i = 0; i < p.dmfun.Count; i++) p.dmfun[i] = 0.0;
+                }
+            });
+            Run(prj, true);
+
+            foreach (string[] r in SumRows(prj))
+                Assert.Equal(1.0, double.Parse(r[6]));        // PE: no female is left to breed
+        }
+
+        [Fact]
         public void ARunThatIsNotQuietShowsItsProgressWindowAndLeavesItWithTheResult()
         {
             v10Project prj = MakeProject((s, dir) => { s.nRuns = 3; });

@@ -118,11 +118,11 @@ private bool pb_Breed()
                                     break;      // nothing to do, so exit loop
                                 ct += npr;      // running total
                                 // STEP 7.3.1.a
-                                double cumBroodProb = 0.01 * GetObjVal(p.broods[0]); // % females that produce 1 brood (broodpy>=1)
-                                // broods[0] is the share with at least one brood, and broods[1..]
-                                // add shares for larger brood counts. The running sum is capped at
-                                // 1, and the last size gets whatever remains. With maxBroods 2 and
-                                // broods[0] 70%, size 1 gets 0.7 of breeders and size 2 gets 0.3.
+                                double cumBroodProb = 0.01 * GetObjVal(p.broods[0]); // % females that produce no brood
+                                // broods[n] is the share with exactly n broods, so the broods[0]
+                                // share breeds no young. The running sum is capped at 1, and the
+                                // last size gets whatever remains. With maxBroods 2, broods[0] 10%
+                                // and broods[1] 60%, size 1 gets 0.6 of breeders and size 2 gets 0.3.
                                 for (int broodSize = 1; broodSize <= maxBroods; ++broodSize)
                                 {
                                     // STEP 7.3.1.b number of broods
@@ -131,7 +131,7 @@ private bool pb_Breed()
                                     double cumProb;
                                     if (broodSize < maxBroods)
                                     {
-                                        cumProb = 0.01 * GetObjVal(p.broods[broodSize]); // percent that produce at least broodSize broods
+                                        cumProb = 0.01 * GetObjVal(p.broods[broodSize]); // percent that produce exactly broodSize broods
                                         cumBroodProb += cumProb;
                                         if (cumBroodProb > 1.0)
                                         {
@@ -257,11 +257,12 @@ private bool pb_Mortality()
                             // survival. Rates below 0.0001 leave the class unchanged rather than
                             // drawing.
                             mr = p.getvia(Sex.Male, n);
-                            if (mr < 0.0001)
-                                continue; // zero eats too much time
-                            if (mr > 1) mr = 1;
-                            mr = 1 - mr;   // survival rates
-                            p.nmm[n] = probRound(mr * p.nmm[n]);
+                            if (mr >= 0.0001) // zero eats too much time
+                            {
+                                if (mr > 1) mr = 1;
+                                mr = 1 - mr;   // survival rates
+                                p.nmm[n] = probRound(mr * p.nmm[n]);
+                            }
                         }
                         // FEMALE HERM=1 or 2
                         mr = p.getvia(Sex.Female, n);
