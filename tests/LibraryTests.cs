@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -199,6 +200,13 @@ namespace Tests
 
             foreach (string[] r in SumRows(prj))
                 Assert.Equal(123.0, double.Parse(r[18]));     // GS1 as R gave it
+        }
+
+        [Fact]
+        public void TheMedianIsTheMiddleValue()
+        {
+            Assert.Equal(3.0, stats.Median(new List<double> { 5, 1, 4, 2, 3 }));
+            Assert.Equal(2.5, stats.Median(new List<double> { 4, 1, 3, 2 }));
         }
 
         [Fact]
